@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class adModule {
+	public static void ShowAd() {
+		// Only the editor is skipped. Every other player goes straight to the activity.
+		if (Application.isEditor) {
+			return;
+		}
+        AndroidJNI.AttachCurrentThread();
+        using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+            using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity")) {
+                one.Call("showAd");
+            }
+        }
+        return;
+	}
+	
+	public static void HideAd() {
+		if (Application.isEditor) {
+			return;
+		}
+        AndroidJNI.AttachCurrentThread();
+        using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+            using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity")) {
+                one.Call("hideAd");
+            }
+        }
+        return;
+	}
+}
