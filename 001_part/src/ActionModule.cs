@@ -174,9 +174,9 @@ public class Action_Jumprope : Action_Base
     {
         // This action toggles. It starts only from Normal, a second call ends the jump rope game,
         // and any other action blocks it.
-        if( eltator_control.GetCurAction() != ActionType.Normal && eltator_control.GetCurAction() != ActionType.Jumprope )
+        if( eltator_control.GetCurAction() != (int)ActionType.Normal && eltator_control.GetCurAction() != (int)ActionType.Jumprope )
             return;
-        if( eltator_control.GetCurAction() == ActionType.Jumprope )
+        if( eltator_control.GetCurAction() == (int)ActionType.Jumprope )
         {
             EndJumprope();
             eltator_control.SetCurAction(ActionType.Normal);
@@ -348,7 +348,7 @@ public class Action_Moregames : Action_Base
 
     public override void TryAction()
     {
-        if( eltator_control.GetCurAction() != ActionType.Normal )
+        if( eltator_control.GetCurAction() != (int)ActionType.Normal )
             return;
 
         // In the editor this action does nothing, so the more-games screen opens only on a device.

@@ -13,7 +13,7 @@ public class Action_Carrot : Action_Base
 	
 	public override void TryAction() 
 	{
-		if(EltatorControl.GetInstance().GetCurAction() != ActionType.Normal) return;
+		if(EltatorControl.GetInstance().GetCurAction() != (int)ActionType.Normal) return;
 		// The carrot is spent before the action starts; with none in stock nothing happens.
 		if(!EltatorControl.GetInstance().DecreaseCarrot(1)) return;
 		

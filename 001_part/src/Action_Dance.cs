@@ -1,12 +1,6 @@
 using UnityEngine;
 
 
-public enum DanceStep
-{
-	None,
-	Dance
-}
-
 public class Action_Dance : Action_Base 
 {
 	DanceStep dance_step;
@@ -36,7 +30,7 @@ public class Action_Dance : Action_Base
 	{
 		// Dance can be toggled from Normal or Hungry; a second call while dancing returns to
 		// Normal.
-		if(EltatorControl.GetInstance().GetCurAction() != ActionType.Normal && EltatorControl.GetInstance().GetCurAction() != ActionType.Hungry) return;
+		if(EltatorControl.GetInstance().GetCurAction() != (int)ActionType.Normal && EltatorControl.GetInstance().GetCurAction() != (int)ActionType.Hungry) return;
 		
 		if(dance_step!=DanceStep.None) EltatorControl.GetInstance().SetCurAction(ActionType.Normal); else EltatorControl.GetInstance().SetCurAction(ActionType.Dance);
 	}
@@ -85,7 +79,7 @@ public class Action_Dance : Action_Base
 		
 		is_zombie_skin = false;
 		
-		if(EltatorControl.GetInstance().IsCostumeEquiped("skin_zombie"))
+		if(UserData.IsEquipedCostumeItem("skin_zombie"))
 		{
 			// With the zombie skin, half the dances use the zombie animation and music instead.
 			if(Random.Range(0,1.0f) <= 0.5f) is_zombie_skin = true;

@@ -30,7 +30,7 @@ public class Action_Help : Action_Base {
 
 	public override void TryAction() {
 		// Help opens only from the normal state, so it never cuts into another action.
-		if (this.eltator_control.GetCurAction() != ActionType.Normal) return;
+		if (this.eltator_control.GetCurAction() != (int)ActionType.Normal) return;
 
 		this.eltator_control.SetCurAction(ActionType.Help);
 	}

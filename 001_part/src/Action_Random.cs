@@ -29,7 +29,7 @@ public class Action_Random : Action_Base {
 	
 	public override void TryAction(){
 		// A stunt starts only from Normal, so it never interrupts another action.
-		if(eltator_control.GetCurAction() != ActionType.Normal)
+		if(eltator_control.GetCurAction() != (int)ActionType.Normal)
 			return;
 		eltator_control.SetCurAction (ActionType.Random);
 	}

@@ -20,11 +20,11 @@ public class Action_Shop : Action_Base {
 		label_style = new GUIStyle();
 		buy_coin_style = new GUIStyle();
 		
-		Action_Shop.eltator_control.AllRendererEnable(Action_Shop.eltator_control.object_shop, false);
+		eltator_control.AllRendererEnable(eltator_control.object_shop, false);
 	}
 	
 	public override void TryAction(){
-		if(eltator_control.GetCurAction() != ActionType.Normal)
+		if(eltator_control.GetCurAction() != (int)ActionType.Normal)
 			return;
 		
 		eltator_control.SetCurAction (ActionType.Shop);
@@ -54,8 +54,8 @@ public class Action_Shop : Action_Base {
 		// backup, so only changes re-backed up after equip or unequip survive.
 		UserData.BackupEquipedData();
 		
-		Action_Shop.eltator_control.AllRendererEnable(Action_Shop.eltator_control.object_shop, true);
-		Action_Shop.eltator_control.AllRendererEnable(Action_Shop.eltator_control.object_background, false);
+		eltator_control.AllRendererEnable(eltator_control.object_shop, true);
+		eltator_control.AllRendererEnable(eltator_control.object_background, false);
 		
 		Eltator_PaidShopItemUI paid_shop_item_ui = null;
 		// Five paid-item buttons, one per money icon index 0..4, centred as a vertical column.
@@ -111,8 +111,8 @@ public class Action_Shop : Action_Base {
 		UserData.RestoreBackupedEquipedData();
 		UserData.WriteEquipedDataToFile();
 		
-		Action_Shop.eltator_control.AllRendererEnable(Action_Shop.eltator_control.object_shop, false);
-		Action_Shop.eltator_control.AllRendererEnable(Action_Shop.eltator_control.object_background, true);
+		eltator_control.AllRendererEnable(eltator_control.object_shop, false);
+		eltator_control.AllRendererEnable(eltator_control.object_background, true);
 	}
 	
 	public override void Update()

@@ -24,11 +24,16 @@ public enum ActionType
 	
 	Help		= 10,
 	
+	Hungry		= 11,
+	Dance_Game	= 12,
+	Dance_Zombie	= 13,
+	Skate		= 14,
+	
 	/// <summary>
 	/// Count equals the number of real entries, so it can size arrays indexed by ActionType; new
 	/// actions go above it.
 	/// </summary>
-	Count		= 11,
+	Count		= 15,
 }
 
 public enum DanceStep

@@ -159,6 +159,18 @@ public class EtcModule {
 
     public static void OpenStoreLink()
     {
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            AndroidJNI.AttachCurrentThread();
+            using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            {
+                using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity"))
+                {
+                    one.Call("OpenStoreLink");
+                }
+            }
+        }
+        return;
     }
 	
 	public static string GetUDID()
