@@ -26,19 +26,22 @@ namespace UnityEngine
 
 		public WWW(string url, WWWForm form)
 		{
-			try
+			string request = "web: " + (form == null ? "GET " : "POST ") + url;
+			// Without the setting the phone is offline: nothing leaves this machine.
+			if (proxy == null) error = "no network";
+			else try
 			{
-				using HttpClient client = new HttpClient(new HttpClientHandler { Proxy = proxy != null ? new WebProxy(proxy) : null, UseProxy = proxy != null }) { Timeout = TimeSpan.FromSeconds(10) };
+				using HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(proxy) }) { Timeout = TimeSpan.FromSeconds(10) };
 				HttpResponseMessage response = form == null ? client.GetAsync(url).Result : client.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result;
 				bytes = response.Content.ReadAsByteArrayAsync().Result;
 				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
-				Engine.Print("web: " + (form == null ? "GET " : "POST ") + url + " " + (int)response.StatusCode);
+				request += " " + (int)response.StatusCode;
 			}
 			catch (Exception e)
 			{
 				error = e.GetBaseException().Message;
-				Engine.Print("web: " + (form == null ? "GET " : "POST ") + url + " failed: " + error);
 			}
+			Engine.Print(request + (error != null && bytes.Length == 0 ? " failed: " + error : ""));
 		}
 
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
