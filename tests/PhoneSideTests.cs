@@ -6,9 +6,12 @@ using Xunit;
 public class PhoneSideTests
 {
 	const string Activity = "android: com.unity3d.player.UnityPlayer.currentActivity.";
-	const string Voice = "android: net.dalsatix.ipetjames.VoiceMan.GetInstance().";
+	// The voice module is named by its class, whatever its Java package.
+	const string Voice = ".VoiceMan.GetInstance().";
 
 	static int Count(Mark mark, string start) { return mark.Lines.Count(l => l.StartsWith(start)); }
+
+	static int Voiced(IEnumerable<string> lines, string call) { return lines.Count(l => l.StartsWith("android: ") && l.EndsWith(Voice + call)); }
 
 	[Fact]
 	public void MoreGamesOpensTheActivitysListAndLocksRecordingUntilTheJavaSideStopsIt()
@@ -18,12 +21,12 @@ public class PhoneSideTests
 		game.Run("tap 592 708");
 		Assert.Equal(ActionType.Moregames, Game.Action);
 		Assert.True(mark.Has(Activity + "StartMoreGames()"));
-		Assert.True(mark.Has(Voice + "LockRecord()"));
+		Assert.Equal(1, Voiced(mark.Lines, "LockRecord()"));
 
 		mark = game.From();
 		game.Run("send eltator Stop_Moregames", "frames 2");
 		Assert.Equal(ActionType.Normal, Game.Action);
-		Assert.True(mark.Has(Voice + "UnlockRecord()"));
+		Assert.Equal(1, Voiced(mark.Lines, "UnlockRecord()"));
 		Assert.True(mark.Has(Activity + "showAd()"));
 	}
 
@@ -55,11 +58,11 @@ public class PhoneSideTests
 		Assert.Contains(mark.Lines, l => l.StartsWith("sound: hand_hit_"));
 		Assert.True(mark.Has("anim eltator: normal_stand_01"));
 		Assert.False(((Action_Normal)Game.Pet.GetAction(ActionType.Normal)).hearing);
-		Assert.Equal(1, Count(mark, Voice + "LockRecord()"));
+		Assert.Equal(1, Voiced(mark.Lines, "LockRecord()"));
 		game.Run("release", "wait 1.4");
-		Assert.Equal(0, Count(mark, Voice + "UnlockRecord()"));
+		Assert.Equal(0, Voiced(mark.Lines, "UnlockRecord()"));
 		game.Run("wait 0.2");
-		Assert.Equal(1, Count(mark, Voice + "UnlockRecord()"));
+		Assert.Equal(1, Voiced(mark.Lines, "UnlockRecord()"));
 	}
 
 	[Fact]
@@ -161,21 +164,21 @@ public class PhoneSideTests
 		VoiceMan.LockRecord(1.5f);
 		Time.time = 3;
 		VoiceMan.UpdateRecordLock();
-		Assert.Equal(1, printed.Count(l => l == Voice + "LockRecord()"));
-		Assert.Equal(0, printed.Count(l => l == Voice + "UnlockRecord()"));
+		Assert.Equal(1, Voiced(printed, "LockRecord()"));
+		Assert.Equal(0, Voiced(printed, "UnlockRecord()"));
 		Time.time = 3.25f;
 		VoiceMan.UpdateRecordLock();
-		Assert.Equal(1, printed.Count(l => l == Voice + "UnlockRecord()"));
+		Assert.Equal(1, Voiced(printed, "UnlockRecord()"));
 
 		// A repeat lock with dur 0 drops the running timer: only UnlockRecord ends it.
 		VoiceMan.LockRecord(1);
 		VoiceMan.LockRecord(0);
 		Time.time = 100;
 		VoiceMan.UpdateRecordLock();
-		Assert.Equal(1, printed.Count(l => l == Voice + "UnlockRecord()"));
+		Assert.Equal(1, Voiced(printed, "UnlockRecord()"));
 		VoiceMan.UnlockRecord();
-		Assert.Equal(2, printed.Count(l => l == Voice + "LockRecord()"));
-		Assert.Equal(2, printed.Count(l => l == Voice + "UnlockRecord()"));
+		Assert.Equal(2, Voiced(printed, "LockRecord()"));
+		Assert.Equal(2, Voiced(printed, "UnlockRecord()"));
 	}
 
 	[Fact]
