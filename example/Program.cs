@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class Player
 {
-	float x, y;
+	float x, y, press_x, press_y;
 	bool down;
 
 	/// <summary>Starts the game on scene 0 with its data kept in data_path.</summary>
@@ -23,7 +23,8 @@ public class Player
 	{
 		Input.touches.Clear();
 		if (phase != null) Input.touches.Add(new Touch { phase = phase.Value, position = new Vector2(x, UnityEngine.Screen.height - 1 - y) });
-		if (phase == TouchPhase.Ended) GUI.click = new Vector2(x, y);
+		if (phase == TouchPhase.Began) { press_x = x; press_y = y; }
+		if (phase == TouchPhase.Ended) { GUI.click = new Vector2(x, y); GUI.press = new Vector2(press_x, press_y); }
 		Engine.Frame();
 	}
 

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -17,6 +18,15 @@ public class Game
 	{
 		this.data = data ?? Directory.CreateTempSubdirectory("pet-test").FullName;
 		SystemInfo.deviceUniqueIdentifier = device ?? Guid.NewGuid().ToString("N");
+		// A new Game is a new process: the game's statics start over (its initial values are empty lists, or null, 0, false).
+		foreach (FieldInfo f in typeof(EltatorControl).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)).Where(f => !f.IsLiteral && !f.IsInitOnly))
+		{
+			object value = f.GetValue(null);
+			if (value is System.Collections.IList list && !list.IsFixedSize) list.Clear();
+			else if (value is System.Collections.IDictionary map) map.Clear();
+			else f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+		}
 		Engine.Print = printed.Add;
 		player = new Player(this.data);
 		player.Frames(3);

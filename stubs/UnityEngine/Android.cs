@@ -50,13 +50,13 @@ namespace UnityEngine
 			return (T)(object)answer;
 		}
 
-		/// <summary>The example answers the open dialog: the callback gets {"result":...,"user_data":...}.</summary>
+		/// <summary>The example answers the open dialog: the callback gets {"result":...,"user_data":...}, the callback data as it was given when it is JSON, else as a string.</summary>
 		public static void AnswerAlert(string result)
 		{
 			string[] alert = open_alert;
 			open_alert = null;
 			if (alert != null && alert[0] != "")
-				messages.Add((alert[0], alert[1], "{\"result\":\"" + result + "\",\"user_data\":\"" + alert[2].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"}"));
+				messages.Add((alert[0], alert[1], "{\"result\":\"" + result + "\",\"user_data\":" + (alert[2].StartsWith("{") ? alert[2] : "\"" + alert[2].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"") + "}"));
 		}
 
 		/// <summary>What the Java side sent (UnitySendMessage) reaches the game at the start of the next frame.</summary>

@@ -90,6 +90,8 @@ namespace UnityEngine
 		public static List<string> drawn = new List<string>();
 		/// <summary>Where a touch ended this frame, in GUI points (origin top left), or null.</summary>
 		public static Vector2? click;
+		/// <summary>Where that touch began: as in Unity, a button is clicked only when the press and the release are both on it.</summary>
+		public static Vector2? press;
 
 		internal static void BeginFrame() { drawing = new List<string>(); offset_x = offset_y = 0; Event.current.type = EventType.Repaint; }
 
@@ -120,6 +122,7 @@ namespace UnityEngine
 			if (click == null) return false;
 			float x = click.Value.x - offset_x, y = click.Value.y - offset_y;
 			if (x < rect.x || y < rect.y || x >= rect.xMax || y >= rect.yMax) return false;
+			if (press != null && !rect.Contains(new Vector2(press.Value.x - offset_x, press.Value.y - offset_y))) return false;
 			click = null;
 			return true;
 		}
