@@ -120,11 +120,15 @@ namespace UnityEngine
 		static bool Clicked(Rect rect)
 		{
 			if (click == null) return false;
-			float x = click.Value.x - offset_x, y = click.Value.y - offset_y;
-			if (x < rect.x || y < rect.y || x >= rect.xMax || y >= rect.yMax) return false;
-			if (press != null && !rect.Contains(new Vector2(press.Value.x - offset_x, press.Value.y - offset_y))) return false;
+			if (!Inside(rect, click.Value) || (press != null && !Inside(rect, press.Value))) return false;
 			click = null;
 			return true;
+		}
+
+		static bool Inside(Rect rect, Vector2 p)
+		{
+			float x = p.x - offset_x, y = p.y - offset_y;
+			return x >= rect.x && y >= rect.y && x < rect.xMax && y < rect.yMax;
 		}
 
 		public static void Label(Rect rect, string text, GUIStyle style)
