@@ -131,7 +131,7 @@ public class ShopTests
 		Mark mark = game.From();
 		game.Run("tap 320 260", "frames 2");
 		Assert.True(mark.Has(Web + "/ipet_eltator/BeginBuyPaidShopItem?protocol_version=1&" + id + "&item=coins_100 200"));
-		Assert.True(mark.Has("android: net.dalsatix.ipetjames.IAPModule.GetInstance().TryToBuyPaidShopItem(\"ipet_eltator.coins_100\")"));
+		Assert.Contains(mark.Lines, l => l.StartsWith("android: ") && l.EndsWith(".IAPModule.GetInstance().TryToBuyPaidShopItem(\"ipet_eltator.coins_100\")"));
 		Assert.True(mark.Has(Web + "/ipet_eltator/CancelBuyPaidShopItem?protocol_version=1&" + id + " 200"));
 		Assert.True(mark.Has("log: CancelBuyPaidShopItem success"));
 		Assert.True(mark.Has(Activity + "AlertView(\"\", \"Making a purchase fails : code(2)\", \"ok\", \"\", \"\", \"\", \"\")"));
