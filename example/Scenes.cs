@@ -104,14 +104,20 @@ public static class Scenes
 		EltatorControl control = pet.AddComponent<EltatorControl>();
 		control.lfoot_collider = Box("lfoot", pet, 0.12f, 0.05f, 0, 0.14f, 0.1f, 0.2f);
 		control.rfoot_collider = Box("rfoot", pet, -0.12f, 0.05f, 0, 0.14f, 0.1f, 0.2f);
-		control.body_collider = Box("body", pet, 0, 0.3f, 0, 0.32f, 0.36f, 0.3f);
+		// The body runs back from the chest as a sitting rabbit's does: the trampoline's carrots and balls, thrown up from in front, meet it behind the chest.
+		control.body_collider = Box("body", pet, 0, 0.3f, -0.3f, 0.32f, 0.36f, 0.9f);
 		control.lhand_collider = Box("lhand", pet, 0.25f, 0.32f, 0.05f, 0.14f, 0.14f, 0.14f);
 		control.rhand_collider = Box("rhand", pet, -0.25f, 0.32f, 0.05f, 0.14f, 0.14f, 0.14f);
 		control.head_collider = Box("head", pet, 0, 0.65f, 0, 0.42f, 0.32f, 0.3f);
 		control.leye_collider = Box("leye", pet, 0.09f, 0.68f, 0.17f, 0.09f, 0.07f, 0.04f);
 		control.reye_collider = Box("reye", pet, -0.09f, 0.68f, 0.17f, 0.09f, 0.07f, 0.04f);
 		control.ear_collider = Box("ear", pet, 0, 0.96f, 0, 0.16f, 0.28f, 0.1f);
-		control.ear_control = Make("ear_control", pet, 0, 0.96f, 0);
+		// The ear handle stands apart from the pet; while the ear is held the pet hangs from it by the ear.
+		control.ear_control = Make("ear_control", null, -10.7f, 3.71f, -2.25f);
+		control.ear_control.AddComponent<Rigidbody>().isKinematic = true;
+		FixedJoint hang = pet.AddComponent<FixedJoint>();
+		hang.connectedBody = control.ear_control.rigidbody;
+		hang.anchor = new Vector3(0, 0.96f, 0);
 		Shown("eltator_mesh", pet, 0, 0.5f, 0);
 
 		// Costume items: one base item, the catalogue's items by name, and the zombie skin.

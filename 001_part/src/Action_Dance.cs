@@ -30,7 +30,7 @@ public class Action_Dance : Action_Base
 	{
 		// Dance can be toggled from Normal or Hungry; a second call while dancing returns to
 		// Normal.
-		if(EltatorControl.GetInstance().GetCurAction() != (int)ActionType.Normal && EltatorControl.GetInstance().GetCurAction() != (int)ActionType.Hungry) return;
+		if(EltatorControl.GetInstance().GetCurAction() != (int)ActionType.Normal && EltatorControl.GetInstance().GetCurAction() != (int)ActionType.Hungry && EltatorControl.GetInstance().GetCurAction() != (int)ActionType.Dance) return;
 		
 		if(dance_step!=DanceStep.None) EltatorControl.GetInstance().SetCurAction(ActionType.Normal); else EltatorControl.GetInstance().SetCurAction(ActionType.Dance);
 	}

@@ -120,6 +120,13 @@ namespace UnityEngine
 		public void AddTorque(Vector3 torque) { angularVelocity += torque * (0.02f / mass); }
 	}
 
+	/// <summary>Holds its body's anchor (a local point) on the connected body's position: the body moves with it, turning neither way.</summary>
+	public class FixedJoint : Component
+	{
+		public Rigidbody connectedBody;
+		public Vector3 anchor;
+	}
+
 	public class Collision
 	{
 		public Collider collider;
@@ -158,15 +165,20 @@ namespace UnityEngine
 			return hit.collider != null;
 		}
 
-		/// <summary>Moves non-kinematic bodies under gravity and sends OnCollisionEnter when their bounds first meet another collider.</summary>
+		/// <summary>Moves non-kinematic bodies under gravity (or with the body a joint holds them to) and sends OnCollisionEnter when their bounds first meet another collider.</summary>
 		internal static void Simulate()
 		{
 			float dt = Time.deltaTime;
 			foreach (Rigidbody body in Engine.live.OfType<Rigidbody>().ToList())
 			{
 				if (body.destroyed || body.isKinematic || !body.game_object.active) continue;
-				if (body.useGravity) body.velocity += gravity * dt;
-				body.transform.position += body.velocity * dt;
+				FixedJoint joint = body.game_object.GetComponent<FixedJoint>();
+				if (joint && joint.connectedBody) body.transform.position = joint.connectedBody.transform.position - body.transform.rotation * joint.anchor;
+				else
+				{
+					if (body.useGravity) body.velocity += gravity * dt;
+					body.transform.position += body.velocity * dt;
+				}
 				Collider own = body.collider;
 				if (!own || !own.enabled) continue;
 				Bounds b = own.bounds;
