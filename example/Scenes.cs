@@ -163,6 +163,7 @@ public static class Scenes
 		control.object_background = Shown("background", null, -10.7f, 2.75f, -3.5f);
 		Shown("eltator@bg_ground", control.object_background, 0, 0, 1);
 		control.ground_collider = Box("ground", null, -10.7f, 2.65f, -2.25f, 3, 0.1f, 3);
+		control.ground_collider.enabled = false; // the trampoline turns it on for its play only
 		control.effect_star = Effect<Effect_Star>("effect_star", pet, 0, 1.1f);
 		control.effect_crash_left = Effect<Effect_Crash>("effect_crash_left", null, -10.2f, 3.2f);
 		control.effect_crash_right = Effect<Effect_Crash>("effect_crash_right", null, -11.2f, 3.2f);
