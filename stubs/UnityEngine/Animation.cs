@@ -1,5 +1,4 @@
 // Stand-in for Unity's legacy Animation component: named clips with layers, play, stop, cross-fade, queue and blend; time advances while a clip plays.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -42,7 +41,7 @@ namespace UnityEngine
 		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		/// <summary>The clip Play() without a name plays.</summary>
 		public AnimationClip clip;
@@ -63,8 +62,6 @@ namespace UnityEngine
 
 		/// <summary>Null for an unknown name, as in Unity.</summary>
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
-
-		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 

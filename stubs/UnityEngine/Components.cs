@@ -42,7 +42,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		public PhysicMaterial material;
 
 		/// <summary>The world box the collider covers, from its local extent around the transform's position.</summary>
@@ -81,13 +80,10 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : BoxCollider { }
-
 	public class PhysicMaterial : Object { }
 
 	public class Material : Object
 	{
-		public Texture mainTexture;
 		public bool SetPass(int pass) { return true; }
 	}
 
@@ -95,7 +91,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material sharedMaterial;
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -130,10 +125,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Rigidbody rigidbody { get { return collider.rigidbody; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Vector3 relativeVelocity;
 	}
 
 	public struct RaycastHit
@@ -188,9 +179,8 @@ namespace UnityEngine
 					bool meets = b.Intersects(other.bounds);
 					if (meets && body.touching.Add(other))
 					{
-						Collision to_body = new Collision { collider = other, relativeVelocity = body.velocity };
-						body.game_object.SendMessage("OnCollisionEnter", to_body);
-						if (!body.destroyed && !other.destroyed) other.game_object.SendMessage("OnCollisionEnter", new Collision { collider = own, relativeVelocity = -body.velocity });
+						body.game_object.SendMessage("OnCollisionEnter", new Collision { collider = other });
+						if (!body.destroyed && !other.destroyed) other.game_object.SendMessage("OnCollisionEnter", new Collision { collider = own });
 					}
 					else if (!meets) body.touching.Remove(other);
 					if (body.destroyed) break;
@@ -202,13 +192,13 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		internal static Camera main_camera;
-		public float fieldOfView = 60;
+		const float field_of_view = 60;
 
 		public Camera() { if (!main_camera) main_camera = this; }
 
 		public static Camera main { get { return main_camera; } }
 
-		float Focal() { return Screen.height / 2f / (float)Math.Tan(fieldOfView * Math.PI / 360); }
+		float Focal() { return Screen.height / 2f / (float)Math.Tan(field_of_view * Math.PI / 360); }
 
 		/// <summary>A pinhole projection from the camera's position and rotation: x right and y up from the bottom-left corner, z the depth.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 p)
@@ -242,7 +232,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop;
 		bool playing;
 
 		public bool isPlaying { get { return playing; } }

@@ -28,7 +28,6 @@ namespace UnityEngine
 	{
 		internal static List<Component> live = new List<Component>();
 		internal static List<Object> destroy_queue = new List<Object>();
-		internal static List<(float, Object)> timed_destroys = new List<(float, Object)>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 
 		/// <summary>Every line the engine prints goes through here (the console by default).</summary>
@@ -41,9 +40,9 @@ namespace UnityEngine
 		public static void Reset(string data_path)
 		{
 			foreach (GameObject go in SceneObjects().ToList()) go.destroyed = true;
-			live.Clear(); destroy_queue.Clear(); timed_destroys.Clear(); coroutines.Clear();
+			live.Clear(); destroy_queue.Clear(); coroutines.Clear();
 			pending_level = -1; quit = false;
-			Time.time = 0; Time.frameCount = 0;
+			Time.time = 0;
 			Application.persistentDataPath = data_path + "/data";
 			Application.temporaryCachePath = data_path + "/cache";
 			System.IO.Directory.CreateDirectory(Application.persistentDataPath);
@@ -110,12 +109,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static IEnumerator InvokeLater(MonoBehaviour mb, string method, float time)
-		{
-			yield return new WaitForSeconds(time);
-			CallMessage(mb, method);
-		}
-
 		/// <summary>Runs a coroutine up to its next wait.</summary>
 		static void Step(Coroutine co)
 		{
@@ -140,10 +133,8 @@ namespace UnityEngine
 		/// <summary>One frame of the player loop.</summary>
 		public static void Frame()
 		{
-			Time.frameCount++;
 			Time.time += Time.deltaTime;
 			AndroidJavaObject.Deliver();
-			foreach (var pair in timed_destroys.Where(p => p.Item1 <= Time.time).ToList()) { timed_destroys.Remove(pair); destroy_queue.Add(pair.Item2); }
 
 			for (int i = 0; i < live.Count; i++)
 				if (live[i] is MonoBehaviour mb && !mb.started && Runs(mb))

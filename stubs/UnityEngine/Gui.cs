@@ -12,8 +12,6 @@ namespace UnityEngine
 
 	public enum EventType { MouseDown, MouseUp, MouseDrag, KeyDown, KeyUp, ScrollWheel, Repaint, Layout }
 
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
 	/// <summary>A blank placeholder with a size.</summary>
 	public class Texture : Object
 	{
@@ -58,12 +56,10 @@ namespace UnityEngine
 		public GUIStyleState normal = new GUIStyleState();
 		public GUIStyleState active = new GUIStyleState();
 		public Font font;
-		public int fontSize;
 		public TextAnchor alignment;
 		public TextClipping clipping;
-		public bool wordWrap;
 
-		int Size() { return fontSize > 0 ? fontSize : font != null ? font.fontSize : 16; }
+		int Size() { return font != null ? font.fontSize : 16; }
 
 		/// <summary>Every glyph is taken as 0.6 of the font size wide and the line as 1.2 high.</summary>
 		public Vector2 CalcSize(GUIContent content)

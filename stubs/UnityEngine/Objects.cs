@@ -33,8 +33,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) { Engine.destroy_queue.Add(o); }
 
-		public static void Destroy(Object o, float t) { if (t <= 0) Destroy(o); else Engine.timed_destroys.Add((Time.time + t, o)); }
-
 		public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
 
 		public static void DestroyImmediate(Object o, bool allow_destroying_assets) { Engine.DestroyNow(o); }
@@ -47,12 +45,6 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Instantiate(original);
-			if (copy is GameObject go) { go.transform.position = position; go.transform.rotation = rotation; }
-			return copy;
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -61,7 +53,6 @@ namespace UnityEngine
 		internal bool is_prefab;
 		bool is_active = true;
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 
@@ -173,14 +164,12 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		/// <summary>A copy with its children and components; references inside the copied tree point at the copies.</summary>
 		internal GameObject Clone(Transform parent, Dictionary<object, object> map)
 		{
 			GameObject copy = new GameObject(parent == null ? name + "(Clone)" : name);
 			copy.layer = layer;
-			copy.tag = tag;
 			copy.is_active = is_active;
 			map[this] = copy;
 			Transform t = copy.transform;
@@ -215,14 +204,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return game_object; } }
 		public Transform transform { get { return game_object.transform; } }
 		public override string name { get { return game_object != null ? game_object.name : base.name; } set { if (game_object != null) game_object.name = value; else base.name = value; } }
-		public string tag { get { return game_object.tag; } }
 
 		public Animation animation { get { return game_object.animation; } }
 		public Renderer renderer { get { return game_object.renderer; } }
 		public Collider collider { get { return game_object.collider; } }
 		public Rigidbody rigidbody { get { return game_object.rigidbody; } }
 		public AudioSource audio { get { return game_object.audio; } }
-		public Camera camera { get { return game_object.camera; } }
 
 		public Component GetComponent(Type type) { return game_object.GetComponent(type); }
 		public Component GetComponent(string type_name) { return game_object.GetComponent(type_name); }
@@ -250,14 +237,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Vector3 local_position;
 		internal Quaternion local_rotation = Quaternion.identity;
 		internal Transform parent_transform;
 		internal List<Transform> children = new List<Transform>();
-
-		internal override Component CloneComponent() { throw new InvalidOperationException("a Transform is copied with its GameObject"); }
 
 		public Transform parent { get { return parent_transform; } set { SetParent(value); } }
 
@@ -298,9 +283,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int childCount { get { return children.Count; } }
-
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	public class Behaviour : Component
@@ -316,14 +298,8 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
-
-		public void Invoke(string method, float time) { StartCoroutine(Engine.InvokeLater(this, method, time)); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
 }

@@ -40,7 +40,6 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float deltaTime = 1f / 60;
-		public static int frameCount;
 	}
 
 	public static class QualitySettings
