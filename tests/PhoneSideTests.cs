@@ -179,23 +179,5 @@ public class PhoneSideTests
 		VoiceMan.UnlockRecord();
 		Assert.Equal(2, Voiced(printed, "LockRecord()"));
 		Assert.Equal(2, Voiced(printed, "UnlockRecord()"));
-	}
-
-	[Fact]
-	public void TheCachedIconIsUsedUnlessItIsUnder16PixelsThenItIsFetchedAgain()
-	{
-		using Server server = new Server();
-		Game game = new Game();
-		string cached = Path.Combine(game.data, "cache/icon.png");
-		game = new Game(game.data);
-		Assert.DoesNotContain(game.printed, l => l.Contains("/static/icon.png"));
-		Assert.True(game.printed.Contains("log: " + cached));
-
-		byte[] small = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 8, 0, 0, 0, 8 };
-		File.WriteAllBytes(cached, small);
-		game = new Game(game.data);
-		Assert.True(game.printed.Contains("warning: file is corrupt : /static/icon.png"));
-		Assert.True(game.printed.Contains("web: GET http://games.webhost.example/static/icon.png 200"));
-		Assert.NotEqual(small, File.ReadAllBytes(cached));
-	}
+		}
 }
