@@ -179,5 +179,5 @@ public class PhoneSideTests
 		VoiceMan.UnlockRecord();
 		Assert.Equal(2, Voiced(printed, "LockRecord()"));
 		Assert.Equal(2, Voiced(printed, "UnlockRecord()"));
-		}
+	}
 }
