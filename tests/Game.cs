@@ -1,3 +1,4 @@
+// The test harness: a game run on a fresh phone through the example's scene, and the server stand-in on loopback.
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;

@@ -1,3 +1,4 @@
+// Tests of the rules the shop and the touches rest on: user data parsing, costume slots, touch rects.
 using UnityEngine;
 using Xunit;
 

@@ -1,3 +1,4 @@
+// Tests of job 1 (splash, then the pet's scene) and job 3 (feeding a carrot).
 using UnityEngine;
 using Xunit;
 
