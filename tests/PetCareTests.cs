@@ -1,4 +1,5 @@
 // Tests of job 2 (touching the pet), job 4 (hunger) and job 5 (planted carrots), played through the example's scene.
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -16,11 +17,11 @@ public class PetCareTests
 		return new Game(dir);
 	}
 
-	static string HoursAgo(double hours) { return System.DateTime.Now.AddHours(-hours).ToString(); }
+	static string HoursAgo(double hours) { return System.DateTime.Now.AddHours(-hours).ToString("o"); }
 
 	static string Bar(float gauge)
 	{
-		return "texture EltatorUI.btnCarrot.tex_bar_hd at 534," + Math.Round(130 + 117 * (1 - gauge / 8)) + " 95x" + Math.Round(117 * gauge / 8) + " part " + (gauge / 8).ToString(System.Globalization.CultureInfo.InvariantCulture);
+		return "texture EltatorUI.btnCarrot.tex_bar_hd at 534," + Math.Round(130 + 117 * (1 - gauge / 8)) + " 95x" + Math.Round(117 * gauge / 8) + " part " + (gauge / 8).ToString(CultureInfo.InvariantCulture);
 	}
 
 	static List<GameObject> Carrots()
@@ -258,6 +259,24 @@ public class PetCareTests
 		game.Run("wait 1.5");
 		Assert.Equal(5, CarrotsShown(game).Count);
 		Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Carrots().Select(Slot).OrderBy(s => s));
+	}
+
+	[Fact]
+	public void ClocksSavedUnderOneLocaleReadTheSameUnderAnother()
+	{
+		CultureInfo was = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Game game = Saved(() => PlayerPrefs.SetFloat("HungerGauge", 5));
+			CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+			game = new Game(game.data, SystemInfo.deviceUniqueIdentifier);
+			game.Run("wait 1.5");
+			Assert.InRange((System.DateTime.Now - Game.Pet.process_hunger_gauge_time).TotalMinutes, 0, 1);
+			Assert.Contains(Bar(5), GUI.drawn);
+			Assert.Empty(CarrotsShown(game));
+		}
+		finally { CultureInfo.CurrentCulture = was; }
 	}
 
 	[Fact]

@@ -128,7 +128,7 @@ public class PhoneSideTests
 		using Server server = new Server();
 		Game game = new Game();
 		Assert.True(game.printed.Contains("web: GET http://games.webhost.example/static/icon.png 200"));
-		Assert.True(File.Exists(Path.Combine(game.data, "cache/icon.png")));
+		Assert.True(File.Exists(Path.Combine(game.data, "cache", Uri.EscapeDataString("/static/icon.png"))));
 		Assert.Equal(new[] { 10, 100, 189, 279, 368, 458 }, GUI.drawn.Where(l => l.StartsWith("button MainUI.texButton at ")).Select(l => int.Parse(l.Split(' ')[3].Split(',')[0])));
 
 		// The free-cash notice covers the row until it is tapped away.

@@ -320,6 +320,12 @@ public class PlayTests
 		Play(game, 240, () => Game.Action == ActionType.Normal);
 		Assert.Single(Clips(mark, "apear_left_0"));
 		Assert.False(mark.Has("sound: eltator_fall"));
+
+		// After a hold of over 2 s the fling is still read from the last moves.
+		mark = game.From();
+		game.Run("wait 2", "touch 320 305", "wait 2.5", "move 260 305", "move 180 305", "release", "wait 0.6");
+		Assert.True(mark.Has("anim effect_crash_left: effect_crash_left"));
+		Assert.False(mark.Has("sound: eltator_fall"));
 	}
 
 	[Fact]

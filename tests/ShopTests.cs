@@ -37,7 +37,9 @@ public class ShopTests
 		mark = game.From();
 		game.Run("tap 60 708", "frames 10");
 		Assert.Single(Named(mark.Lines, Web + "/static/shop/hat_cowboy@2x.png"));
-		Assert.True(File.Exists(game.data + "/cache/hat_cowboy@2x.png"));
+		Assert.True(File.Exists(game.data + "/cache/" + Uri.EscapeDataString("/static/shop/hat_cowboy@2x.png")));
+		// An icon of the same file name in another folder is not read from that cache file.
+		Assert.Null(WWWUtil.GetInstance().LoadTextureFromFile("/static/paid/hat_cowboy@2x.png"));
 
 		// The next start on the phone: the catalogue from file is latest, no second cash today, icons from the cache.
 		Game again = new Game(game.data, device);
@@ -179,7 +181,7 @@ public class ShopRulesTests : IClassFixture<ShopRulesTests.Local>
 	}
 
 	[Fact]
-	public void AnItemOnATakenSlotReplacesTheOtherAndTheBaseHatReturnsWhenNoHatIsLeft()
+	public void AnItemOnATakenSlotReplacesTheOtherTheBaseHatReturnsWhenNoHatIsLeftAndAnUnknownSavedItemIsPassedOver()
 	{
 		Game game = new Game();
 		Assert.True(Shown(game, "base_hat"));
@@ -193,15 +195,33 @@ public class ShopRulesTests : IClassFixture<ShopRulesTests.Local>
 		Assert.True(Shown(game, "glasses_sun"));
 		Assert.False(Shown(game, "hat_crown"));
 		Assert.True(Shown(game, "base_hat"));
+
+		// A saved item that no costume holds any more is passed over, at start and on the next equip.
+		string data = Directory.CreateTempSubdirectory("pet-test").FullName;
+		Directory.CreateDirectory(data + "/data");
+		File.WriteAllText(data + "/data/equiped_data.txt", "[\"hat_gone\",\"hat_cowboy\"]");
+		game = new Game(data);
+		Assert.True(Shown(game, "hat_cowboy"));
+		Assert.False(Shown(game, "base_hat"));
+		UserData.EquipCostumeItem("hat_crown", false);
+		Assert.True(Shown(game, "hat_crown"));
+		Assert.False(Shown(game, "hat_cowboy"));
 	}
 
 	[Fact]
-	public void ABuyTheServerRefusesChangesNothingAndTheNextBuyGoesThrough()
+	public void ABuyTheNetworkDropsOrTheServerRefusesChangesNothingAndTheNextBuyGoesThrough()
 	{
 		// The phone counts more coins than the server holds (20 of the free cash).
 		Game game = new Game();
 		UserData.carrot = 100;
 		Mark mark = game.From();
+		string proxy = WWW.proxy;
+		WWW.proxy = "http://127.0.0.1:1";
+		ShopManager.BuyShopItem(ShopManager.FindShopItem("hat_crown"));
+		game.Run("frames 1");
+		WWW.proxy = proxy;
+		Assert.True(mark.Has("error: BuyShopItem_Ack : webcall error"));
+
 		ShopManager.BuyShopItem(ShopManager.FindShopItem("hat_crown"));
 		game.Run("frames 1");
 		Assert.True(mark.Has("error: buy item failed:not_enough_carrot"));
@@ -220,7 +240,7 @@ public class ShopRulesTests : IClassFixture<ShopRulesTests.Local>
 	public void ACachedIconThatIsNoImageOrUnder16PixelsIsFetchedAgain()
 	{
 		Game game = new Game();
-		string device = SystemInfo.deviceUniqueIdentifier, cached = game.data + "/cache/icon.png";
+		string device = SystemInfo.deviceUniqueIdentifier, cached = game.data + "/cache/" + Uri.EscapeDataString("/static/icon.png");
 		byte[] tiny = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 8, 0, 0, 0, 8 };
 		foreach (byte[] bad in new[] { new byte[] { 1, 2, 3 }, tiny })
 		{

@@ -222,7 +222,7 @@ public class Action_Trampoline : Action_Base
 					carrot_rect.y = (float)236;
 					carrot_rect.width = real_trampoline_carrot.width * 2;
 					carrot_rect.height = real_trampoline_carrot.height * 2;
-					label_rect.x = num + ((float)real_trampoline_carrot.width + (float)4) * (float)2;
+					label_rect.x = carrot_rect.x + ((float)real_trampoline_carrot.width + (float)4) * (float)2;
 					label_rect.y = ((float)118 + ((float)real_trampoline_carrot.height - vector.y) / (float)2 + (float)15) * (float)2;
 					label_rect.width = vector.x * (float)2;
 					label_rect.height = vector.y * (float)2;

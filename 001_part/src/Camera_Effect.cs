@@ -77,7 +77,7 @@ public class Camera_Effect : MonoBehaviour
 			{
 				break;
 			}
-			vector4 = vector - transform.position;
+			vector4 = vector - camera_pos;
 			// Snaps onto the target when within one step, so the camera never overshoots.
 			if (vector4.magnitude < num)
 			{
@@ -93,7 +93,7 @@ public class Camera_Effect : MonoBehaviour
 			{
 				break;
 			}
-			vector4 = vector2 - transform.position;
+			vector4 = vector2 - camera_pos;
 			if (vector4.magnitude < num)
 			{
 				camera_pos = vector2;
@@ -108,7 +108,7 @@ public class Camera_Effect : MonoBehaviour
 			{
 				break;
 			}
-			vector4 = vector3 - transform.position;
+			vector4 = vector3 - camera_pos;
 			if (vector4.magnitude < num)
 			{
 				camera_pos = vector3;

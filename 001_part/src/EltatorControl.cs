@@ -172,15 +172,15 @@ public class EltatorControl : MonoBehaviour
 		Debug.Log("prev datetime : " + prev_datetime);
 		Debug.Log("now datetime : " + now.ToString());
 		
-		// The stored string is written with the same DateTime.ToString format it is parsed with
-		// here, so a first run (no key yet) parses "now" and gives zero past hours.
+		// The stored string is written in the round-trip ("o") format, which parses the same under
+		// any locale; a first run (no key yet) parses "now" and gives zero past hours.
 		DateTime pdatetime = DateTime.Parse(prev_datetime);
 		TimeSpan timedelta = now - pdatetime;
 		// Truncates toward zero, so 2.9 elapsed hours counts as 2; a clock set backwards gives a
 		// negative count.
 		past_hours = (int)timedelta.TotalHours;
 		// Overwritten right away, so past_hours only measures the gap since the previous launch.
-		PlayerPrefs.SetString("ExecuteDateTime", now.ToString() );
+		PlayerPrefs.SetString("ExecuteDateTime", now.ToString("o") );
 		Debug.Log("total hours : " + (past_hours));
 		
 		// hunger gauge and carrot count
@@ -204,7 +204,7 @@ public class EltatorControl : MonoBehaviour
 		// Kept from the last save rather than reset to now, so hours spent closed still drain the
 		// gauge on the next check.
 		process_hunger_gauge_time = DateTime.Parse(PlayerPrefs.GetString("ProcessHungerGaugeTime", now.ToString()));
-		PlayerPrefs.SetString("ProcessHungerGaugeTime", process_hunger_gauge_time.ToString());
+		PlayerPrefs.SetString("ProcessHungerGaugeTime", process_hunger_gauge_time.ToString("o"));
 		Debug.Log("process hunger gauge time : " + process_hunger_gauge_time.ToString() );
 		// A negative value forces ProcessHungerGauge to run on the first Update instead of waiting
 		// ten seconds.
@@ -392,8 +392,8 @@ public class EltatorControl : MonoBehaviour
 				r.y = r.y*(1-percent) + Screen.height*percent;
 			}
 			
-			// Uses window id 1, the same as the score window; both shown at once share that id.
-			GUI.Window(1, r, DoFreecashNotif, string.Empty, gs);
+			// Window id 2, apart from the score window's 1, so both can be shown at once.
+			GUI.Window(2, r, DoFreecashNotif, string.Empty, gs);
 		}
 	}
 	
@@ -783,7 +783,7 @@ public class EltatorControl : MonoBehaviour
 				// The timestamp resets to now, so the leftover 0.7 of an hour is dropped rather
 				// than carried over.
 				process_hunger_gauge_time = now;
-				PlayerPrefs.SetString("ProcessHungerGaugeTime", now.ToString() );
+				PlayerPrefs.SetString("ProcessHungerGaugeTime", now.ToString("o") );
 			}
 		}
 	}

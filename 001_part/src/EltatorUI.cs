@@ -448,11 +448,13 @@ public class EltatorUI : MonoBehaviour
 	}
     
     /// <summary>
-    /// Unlike OnGUI, this does not check that EltatorControl exists, so it throws when there is none.
+    /// Like OnGUI, this does nothing until EltatorControl exists.
     /// </summary>
     public virtual void OnPostRender()
     {
 		eltator_control	= EltatorControl.GetInstance();
+		if(eltator_control == null)
+			return;
 		
 		Action_Base action = (Action_Base)eltator_control.GetAction(eltator_control.GetCurAction());
 		if(action != null){

@@ -105,7 +105,7 @@ public class InputModule
 		touch_move.collider = HitCollider (touch_move.pos);
 		touch_move.time = Time.time;
 		if (touch_last_array.Count > 10) {
-			touch_last_array.Pop ();
+			touch_last_array.RemoveAt (0);
 		}	
 					
 		touch_last_array.Add (touch_move);

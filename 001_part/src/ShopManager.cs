@@ -168,10 +168,8 @@ ShopManager
 	
 	public static void WebCallResult(WebCallDelegate @delegate)
 	{
-		// Failed web calls are dropped here, so no _Ack runs and a purchase step set by the caller
-		// stays as it was.
-		if(!@delegate.result) return;
-		
+		// A failed web call reaches its _Ack too: its reply has no result, so the purchase step
+		// goes back to None there.
 		WebCallType call_type = (WebCallType)@delegate.user_data;	
 		
 		JSONObject json_data_www_result = null;

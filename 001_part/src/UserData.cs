@@ -518,8 +518,8 @@ public class UserData
 	}
 
 	/// <summary>
-	/// A base item is hidden while any equipped item overlaps it and shown otherwise. Every
-	/// equipped name must exist in costume_items, since no null check guards IsOverlapped here.
+	/// A base item is hidden while any equipped item overlaps it and shown otherwise. Equipped
+	/// names with no matching item are skipped.
 	/// </summary>
 	public static void ReadjustBaseCostumeItems()
 	{
@@ -553,7 +553,7 @@ public class UserData
 				}
 				costumeItem2 = (CostumeItem)object3;
 				UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, obj);
-				if (costumeItem2.IsOverlapped(costumeItem))
+				if ((UnityEngine.Object)costumeItem2 && costumeItem2.IsOverlapped(costumeItem))
 				{
 					flag = true;
 					break;
@@ -603,7 +603,7 @@ public class UserData
 			}
 			costumeItem2 = (CostumeItem)obj5;
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, obj3);
-			if (!costumeItem2.IsOverlapped(costumeItem))
+			if (!(UnityEngine.Object)costumeItem2 || !costumeItem2.IsOverlapped(costumeItem))
 			{
 				array.Add(obj3);
 				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, obj3);

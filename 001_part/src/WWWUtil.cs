@@ -20,9 +20,9 @@ public class WWWUtil : MonoBehaviour
 	public virtual string MakeCacheFilePathFromURL(object file_url)
 	{
 		string file_name = null;
-		// Only the last path segment is kept, so two URLs ending in the same file name share one
-		// cache file and overwrite each other.
-		file_name = Path.GetFileName((string) RuntimeServices.Coerce(file_url, typeof(string)));
+		// The whole URL, escaped into one file name, so two URLs ending in the same file name keep
+		// their own cache files.
+		file_name = Uri.EscapeDataString((string) RuntimeServices.Coerce(file_url, typeof(string)));
 		return Application.temporaryCachePath + "/" + file_name;
 	}
 
@@ -52,6 +52,7 @@ public class WWWUtil : MonoBehaviour
 		if (!texture.LoadImage(file_data))
 		{
 			Debug.LogWarning("file is corrupt : " + icon_url);
+			Destroy(texture);
 			return (Texture2D)null;
 		}
 		
@@ -59,6 +60,7 @@ public class WWWUtil : MonoBehaviour
 		if (texture.width < 16 || texture.height < 16)
 		{
 			Debug.LogWarning("file is corrupt : " + icon_url);
+			Destroy(texture);
 			return (Texture2D) null;
 		}
 		
@@ -111,7 +113,7 @@ public class WWWUtil : MonoBehaviour
 				}
 				else
 				{
-					@delegate.tex = www.texture;
+					@delegate.tex = loaded_texture;
 					@delegate.result = true;
 					if ((loaded_texture))
 					{

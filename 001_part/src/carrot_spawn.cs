@@ -19,9 +19,10 @@ public class carrot_spawn : MonoBehaviour
 		System.DateTime time = System.DateTime.Now;
 		
 		// The saved time is read back or seeded with now, and saved at once so the first launch
-		// starts the clock.
+		// starts the clock. It is saved in the round-trip ("o") format, which reads back the same
+		// under any locale.
 		last_spawn_time = System.DateTime.Parse(PlayerPrefs.GetString("CarrotSpawnTime",time.ToString()));
-		PlayerPrefs.SetString("CarrotSpawnTime", last_spawn_time.ToString());
+		PlayerPrefs.SetString("CarrotSpawnTime", last_spawn_time.ToString("o"));
 		Debug.Log("last carrot spawn time : "+last_spawn_time.ToString());
 		
 		check_time = -1;
@@ -86,7 +87,7 @@ public class carrot_spawn : MonoBehaviour
 			
 			// The clock resets to now, so any part of a period left over is dropped.
 			last_spawn_time = now;
-			PlayerPrefs.SetString("CarrotSpawnTime", now.ToString());
+			PlayerPrefs.SetString("CarrotSpawnTime", now.ToString("o"));
 			
 			for(int i=0; i<spawn_c; i++)
 				SpawnOne();
