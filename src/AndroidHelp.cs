@@ -32,11 +32,11 @@ public class AndroidHelp {
 	public static bool TryToRegisterAPNS(string target_url) {
 		if (Application.platform == RuntimePlatform.Android) {
 			AndroidJNI.AttachCurrentThread();
-			using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
-				using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity")) {
+			using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+				using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity")) {
 					// Only a result of exactly 1 asks for registration. Any other value returns
 					// false.
-					int r = one.Call<int>("TryToRegisterAPNS", target_url, SystemInfo.deviceUniqueIdentifier);
+					int r = activity.Call<int>("TryToRegisterAPNS", target_url, SystemInfo.deviceUniqueIdentifier);
 					if (r == 1) {
 						return true;
 					}
@@ -51,9 +51,9 @@ public class AndroidHelp {
 	public static void hideAdPermanentely() {
 		if (Application.platform == RuntimePlatform.Android) {
 			AndroidJNI.AttachCurrentThread();
-			using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
-				using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity")) {
-					one.Call("hideAdPermanentely");
+			using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+				using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity")) {
+					activity.Call("hideAdPermanentely");
 				}
 			}			
 		}

@@ -25,11 +25,11 @@ public class EtcModule {
             // The current thread must be attached to the Java VM before any Java class or object
             // is touched.
             AndroidJNI.AttachCurrentThread();
-            using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    one.Call("AlertView", title, msg, cancel_button_title, other_button_title, callback_target, callback_method, callback_data);
+                    activity.Call("AlertView", title, msg, cancel_button_title, other_button_title, callback_target, callback_method, callback_data);
                 }
             }
         }
@@ -41,11 +41,11 @@ public class EtcModule {
         if (Application.platform == RuntimePlatform.Android)
         {
             AndroidJNI.AttachCurrentThread();
-            using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    one.Call("ShowActivityIndicator");
+                    activity.Call("ShowActivityIndicator");
                 }
             }
         }
@@ -57,11 +57,11 @@ public class EtcModule {
         if (Application.platform == RuntimePlatform.Android)
         {
             AndroidJNI.AttachCurrentThread();
-            using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    one.Call("HideActivityIndicator");
+                    activity.Call("HideActivityIndicator");
                 }
             }
         }
@@ -73,11 +73,11 @@ public class EtcModule {
         if (Application.platform == RuntimePlatform.Android)
         {
             AndroidJNI.AttachCurrentThread();
-            using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    one.Call("LogAnalyticsEvent", ev, param);
+                    activity.Call("LogAnalyticsEvent", ev, param);
                 }
             }
         }
@@ -117,11 +117,11 @@ public class EtcModule {
         if (Application.platform == RuntimePlatform.Android)
         {
             AndroidJNI.AttachCurrentThread();
-            using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    one.Call("EnableIdleTimer");
+                    activity.Call("EnableIdleTimer");
                 }
             }
         }
@@ -133,11 +133,11 @@ public class EtcModule {
         if (Application.platform == RuntimePlatform.Android)
         {
             AndroidJNI.AttachCurrentThread();
-            using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    one.Call("DisableIdleTimer");
+                    activity.Call("DisableIdleTimer");
                 }
             }
         }
@@ -162,11 +162,11 @@ public class EtcModule {
         if (Application.platform == RuntimePlatform.Android)
         {
             AndroidJNI.AttachCurrentThread();
-            using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    one.Call("OpenStoreLink");
+                    activity.Call("OpenStoreLink");
                 }
             }
         }

@@ -7,9 +7,9 @@ public class Moregames {
     /// </summary>
     public static void ShowMoreGames() {
         AndroidJNI.AttachCurrentThread();
-        using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
-            using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity")) {
-                one.Call("StartMoreGames");
+        using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+            using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity")) {
+                activity.Call("StartMoreGames");
             }
         }
     }

@@ -7,9 +7,9 @@ public class adModule {
 			return;
 		}
         AndroidJNI.AttachCurrentThread();
-        using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
-            using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity")) {
-                one.Call("showAd");
+        using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+            using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity")) {
+                activity.Call("showAd");
             }
         }
         return;
@@ -20,9 +20,9 @@ public class adModule {
 			return;
 		}
         AndroidJNI.AttachCurrentThread();
-        using (var zero = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
-            using (var one = zero.GetStatic<AndroidJavaObject>("currentActivity")) {
-                one.Call("hideAd");
+        using (var unity_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
+            using (var activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity")) {
+                activity.Call("hideAd");
             }
         }
         return;
