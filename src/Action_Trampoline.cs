@@ -76,8 +76,8 @@ public class Action_Trampoline : Action_Base
     
 	public override void TryAction()
 	{
-		// Enters or leaves only from action values 0 or 2. Otherwise the press is ignored.
-		if (eltator_control.GetCurAction() != 0 && eltator_control.GetCurAction() != 2)
+		// Enters or leaves only from Normal or Trampoline. Otherwise the press is ignored.
+		if (eltator_control.GetCurAction() != (int)ActionType.Normal && eltator_control.GetCurAction() != (int)ActionType.Trampoline)
 		{
 			return;
 		}

@@ -111,17 +111,17 @@ public class EltatorControl : MonoBehaviour
 		
 		// Slot positions must match the ActionType values, because every lookup casts an
 		// ActionType to an index into this array.
-		actions[0] = new Action_Normal();		// 0. normal
-		actions[1] = new Action_Carrot();		// 1. carrot
-		actions[2] = new Action_Trampoline();	// 2.trampoline
-		actions[3] = new Action_Jumprope();	// 3. jump rope
-		actions[4] = new Action_Dance();		// 4. dance
-		actions[5] = new Action_Random();		// 5. random
-		actions[6] = new Action_EarHold();		// 6. ear hold
-		actions[7] = new Action_Shop();		// 7.  need  freecash
-		actions[8] = new Action_PaidShop();	// 8.  need real money
-		actions[9] = new Action_Moregames();	// 9. more games
-		actions[10] = new Action_Help();		// 10. help
+		actions[(int)ActionType.Normal] = new Action_Normal();		// 0. normal
+		actions[(int)ActionType.Carrot] = new Action_Carrot();		// 1. carrot
+		actions[(int)ActionType.Trampoline] = new Action_Trampoline();	// 2.trampoline
+		actions[(int)ActionType.Jumprope] = new Action_Jumprope();	// 3. jump rope
+		actions[(int)ActionType.Dance] = new Action_Dance();		// 4. dance
+		actions[(int)ActionType.Random] = new Action_Random();		// 5. random
+		actions[(int)ActionType.EarHold] = new Action_EarHold();		// 6. ear hold
+		actions[(int)ActionType.Shop] = new Action_Shop();		// 7.  need  freecash
+		actions[(int)ActionType.PaidShop] = new Action_PaidShop();	// 8.  need real money
+		actions[(int)ActionType.Moregames] = new Action_Moregames();	// 9. more games
+		actions[(int)ActionType.Help] = new Action_Help();		// 10. help
 		
 		cur_action = (int)ActionType.Normal;
 		

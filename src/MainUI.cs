@@ -70,9 +70,9 @@ public class MainUI : MonoBehaviour {
 	
 	public virtual void  OnGUI ()
 	{
-		// OnGUI runs several times per frame; returning early hides every button while action 7 is
-		// active.
-		if(EltatorControl.GetInstance().GetCurAction() == 7)
+		// OnGUI runs several times per frame; returning early hides every button while the shop is
+		// open.
+		if(EltatorControl.GetInstance().GetCurAction() == (int)ActionType.Shop)
 			return ;
 
 		Rect btnRect = new Rect ( 10 , 10 , btnSize.x , btnSize.y  );
