@@ -55,22 +55,22 @@ public class Action_Trampoline : Action_Base
 			label_style.alignment = TextAnchor.MiddleCenter;
 			if (Screen.height > 1024)
 			{
-				label_rect = new Rect((float)0, (float)236, (float)Screen.width, (float)160);
+				label_rect = new Rect(0, 236, Screen.width, 160);
 			}
 			else
 			{
-				label_rect = new Rect((float)0, (float)118, (float)Screen.width, (float)80);
+				label_rect = new Rect(0, 118, Screen.width, 80);
 			}
 			high_score_style.font = EltatorUI.GetInstance().real_price_font;
-			high_score_rect = new Rect((float)10, (float)(Screen.height - 40), (float)Screen.width, (float)40);
+			high_score_rect = new Rect(10, Screen.height - 40, Screen.width, 40);
 		}
 		else
 		{
 			label_style.font = EltatorUI.GetInstance().real_font;
 			label_style.alignment = TextAnchor.MiddleCenter;
-			label_rect = new Rect((float)0, (float)74, (float)Screen.width, (float)40);
+			label_rect = new Rect(0, 74, Screen.width, 40);
 			high_score_style.font = EltatorUI.GetInstance().real_price_font;
-			high_score_rect = new Rect((float)5, (float)(Screen.height - 20), (float)Screen.width, (float)20);
+			high_score_rect = new Rect(5, Screen.height - 20, Screen.width, 20);
 		}
 	}
     
@@ -95,10 +95,10 @@ public class Action_Trampoline : Action_Base
     
 	public override void Start()
 	{
-		eltator_control.SetMainAniType(MainAniType.Trampoline, (float)0);
+		eltator_control.SetMainAniType(MainAniType.Trampoline, 0);
 		eltator_control.gameObject.transform.position = eltator_control.start_pos;
 		// The first hop starts upward at 3 units/s.
-		trampoline_speed = new Vector3((float)0, (float)3, (float)0);
+		trampoline_speed = new Vector3(0, 3, 0);
 		trampoline_renderer.enabled = true;
 		trampoline_animation.Stop();
 		trampoline_step = TrampolineStep.Run;
@@ -126,7 +126,7 @@ public class Action_Trampoline : Action_Base
 		PlayAudioOneShot(Action_Base.eltator_sound.trampoline_bounce);
 		help = EltatorUI.GetInstance().trampoline_help;
 		help.Start();
-		VoiceMan.LockRecord((float)0);
+		VoiceMan.LockRecord(0);
 		EtcModule.DisableIdleTimer();
 		high_score = EtcModule.GetHighScore("trampoline");
 		eltator_control.planted_carrot_root.SetActiveRecursively(false);
@@ -205,54 +205,54 @@ public class Action_Trampoline : Action_Base
 		{
 			label_style.normal.textColor = Color.green;
 			string text = trampoline_carrot_gain.ToString();
-			GUIContent gUIContent = new GUIContent();
-			gUIContent.text = text;
-			Vector2 vector = label_style.CalcSize(gUIContent);
+			GUIContent content = new GUIContent();
+			content.text = text;
+			Vector2 text_size = label_style.CalcSize(content);
 			Texture real_trampoline_carrot = EltatorUI.GetInstance().real_trampoline_carrot;
 			// Left edge that centres the icon and the count together. Example: width 640, text 40,
 			// icon 60 gives (640-100)/2 = 270.
-			float num = ((float)Screen.width - (vector.x + real_trampoline_carrot.width)) / (float)2;
+			float left_x = (Screen.width - (text_size.x + real_trampoline_carrot.width)) / 2;
 			if (EltatorUI.GetInstance().hd_mode)
 			{
 				if (Screen.height > 1024)
 				{
 					// On tall HD screens the icon and text sizes are doubled, so the centring uses
 					// the doubled width.
-					carrot_rect.x = ((float)Screen.width - (vector.x + (float)real_trampoline_carrot.width) * (float)2) / (float)2;
-					carrot_rect.y = (float)236;
+					carrot_rect.x = (Screen.width - (text_size.x + real_trampoline_carrot.width) * 2) / 2;
+					carrot_rect.y = 236;
 					carrot_rect.width = real_trampoline_carrot.width * 2;
 					carrot_rect.height = real_trampoline_carrot.height * 2;
-					label_rect.x = carrot_rect.x + ((float)real_trampoline_carrot.width + (float)4) * (float)2;
-					label_rect.y = ((float)118 + ((float)real_trampoline_carrot.height - vector.y) / (float)2 + (float)15) * (float)2;
-					label_rect.width = vector.x * (float)2;
-					label_rect.height = vector.y * (float)2;
+					label_rect.x = carrot_rect.x + (real_trampoline_carrot.width + 4) * 2;
+					label_rect.y = (118 + (real_trampoline_carrot.height - text_size.y) / 2 + 15) * 2;
+					label_rect.width = text_size.x * 2;
+					label_rect.height = text_size.y * 2;
 				}
 				else
 				{
-					carrot_rect.x = num;
-					carrot_rect.y = (float)118;
+					carrot_rect.x = left_x;
+					carrot_rect.y = 118;
 					carrot_rect.width = real_trampoline_carrot.width;
 					carrot_rect.height = real_trampoline_carrot.height;
 					// The count sits 4 px right of the icon and is vertically centred on it, plus
 					// 15 px.
-					label_rect.x = num + real_trampoline_carrot.width + (float)4;
-					label_rect.y = (float)118 + ((float)real_trampoline_carrot.height - vector.y) / (float)2 + (float)15;
-					label_rect.width = vector.x;
-					label_rect.height = vector.y;
+					label_rect.x = left_x + real_trampoline_carrot.width + 4;
+					label_rect.y = 118 + (real_trampoline_carrot.height - text_size.y) / 2 + 15;
+					label_rect.width = text_size.x;
+					label_rect.height = text_size.y;
 				}
 			}
 			else
 			{
-				carrot_rect.x = num;
-				carrot_rect.y = (float)74;
+				carrot_rect.x = left_x;
+				carrot_rect.y = 74;
 				carrot_rect.width = real_trampoline_carrot.width;
 				carrot_rect.height = real_trampoline_carrot.height;
-				label_rect.x = num + real_trampoline_carrot.width + (float)2;
-				label_rect.y = (float)74 + ((float)real_trampoline_carrot.height - vector.y) / (float)2 + (float)7;
-				label_rect.width = vector.x;
-				label_rect.height = vector.y;
+				label_rect.x = left_x + real_trampoline_carrot.width + 2;
+				label_rect.y = 74 + (real_trampoline_carrot.height - text_size.y) / 2 + 7;
+				label_rect.width = text_size.x;
+				label_rect.height = text_size.y;
 			}
-			GUI.DrawTexture(carrot_rect, real_trampoline_carrot, ScaleMode.StretchToFill, true, (float)10);
+			GUI.DrawTexture(carrot_rect, real_trampoline_carrot, ScaleMode.StretchToFill, true, 10);
 			UIExtension.DrawShadowLabel(label_rect, text, label_style, EltatorUI.GetInstance().shadow_offset);
 		}
 	}
@@ -275,12 +275,12 @@ public class Action_Trampoline : Action_Base
 			ballCarrotControl.body_collider = eltator_control.body_collider;
 			ballCarrotControl.head_collider = eltator_control.head_collider;
 			ballCarrotControl.eltator = eltator_control.gameObject;
-			CapsuleCollider c2 = (CapsuleCollider)o.AddComponent("CapsuleCollider");
-			c2.center = new Vector3(-2.235174E-08f, (float)0, -0.05f);
-			c2.radius = 0.06f;
-			c2.height = 0.2850411f;
+			CapsuleCollider capsule = (CapsuleCollider)o.AddComponent("CapsuleCollider");
+			capsule.center = new Vector3(-2.235174E-08f, 0, -0.05f);
+			capsule.radius = 0.06f;
+			capsule.height = 0.2850411f;
 			// Direction 2 lays the capsule along the local z axis.
-			c2.direction = 2;
+			capsule.direction = 2;
 		}
 		else
 		{
@@ -291,11 +291,11 @@ public class Action_Trampoline : Action_Base
 			ballControl.body_collider = eltator_control.body_collider;
 			ballControl.head_collider = eltator_control.head_collider;
 			ballControl.eltator = eltator_control.gameObject;
-			SphereCollider c3 = (SphereCollider)o.AddComponent("SphereCollider");
-			c3.radius = 0.1f;
+			SphereCollider sphere = (SphereCollider)o.AddComponent("SphereCollider");
+			sphere.radius = 0.1f;
 		}
 		// Physics.gravity is global, so this changes it for every rigidbody in the scene.
-		Physics.gravity = new Vector3((float)0, (float)-5, (float)0);
+		Physics.gravity = new Vector3(0, -5, 0);
 		o.transform.position = new Vector3(-10.7f, 2.146814f, -1.336377f);
 		if (r == 0)
 		{
@@ -305,15 +305,15 @@ public class Action_Trampoline : Action_Base
 		}
 		else if (r == 1)
 		{
-			Vector3 position2 = o.transform.position;
-			position2.x = o.transform.position.x + 0.3f;
-			o.transform.position = position2;
+			Vector3 position = o.transform.position;
+			position.x = o.transform.position.x + 0.3f;
+			o.transform.position = position;
 		}
-		Vector3 force = new Vector3((float)0, 130f, -100f);
+		Vector3 force = new Vector3(0, 130f, -100f);
 		// The effective force is (0, 234, -180): up and toward negative z.
 		o.rigidbody.AddForce(force * 1.8f);
 		// Random spin about y only.
-		o.rigidbody.AddTorque(new Vector3((float)0, (float)1, (float)0) * UnityEngine.Random.Range(-100f, 100f));
+		o.rigidbody.AddTorque(new Vector3(0, 1, 0) * UnityEngine.Random.Range(-100f, 100f));
 	}
     
 	public override void Update()
@@ -372,20 +372,20 @@ public class Action_Trampoline : Action_Base
 					else if (trampoline_carrot_gain < 10)
 					{
 						int c = 1;
-						if (UnityEngine.Random.Range((float)0, 1f) < 0.3f)
+						if (UnityEngine.Random.Range(0, 1f) < 0.3f)
 						{
 							c = 0;
 						}
 						ShootBall(EtcModule.IntRandom(0, 2), c);
 					}
-					else if (trampoline_carrot_gain < 30 && UnityEngine.Random.Range((float)0, 1f) < 0.7f)
+					else if (trampoline_carrot_gain < 30 && UnityEngine.Random.Range(0, 1f) < 0.7f)
 					{
-						int c2 = 1;
-						if (UnityEngine.Random.Range((float)0, 1f) < 0.3f)
+						int c = 1;
+						if (UnityEngine.Random.Range(0, 1f) < 0.3f)
 						{
-							c2 = 0;
+							c = 0;
 						}
-						ShootBall(EtcModule.IntRandom(0, 2), c2);
+						ShootBall(EtcModule.IntRandom(0, 2), c);
 					}
 					else
 					{
@@ -416,25 +416,22 @@ public class Action_Trampoline : Action_Base
 		{
 			// While releasing, y follows the ongoing fall and x moves back toward start_pos.x
 			// separately.
-			float num = eltator_transform.position.y + trampoline_speed.y * Time.deltaTime;
 			Vector3 position = eltator_transform.position;
-			position.y = num;
+			position.y = eltator_transform.position.y + trampoline_speed.y * Time.deltaTime;
 			eltator_transform.position = position;
-			float num3 = eltator_control.start_pos.x - eltator_transform.position.x;
-			if (num3 < 0.5f * Time.deltaTime)
+			float distance_x = eltator_control.start_pos.x - eltator_transform.position.x;
+			if (distance_x < 0.5f * Time.deltaTime)
 			{
-				float start_pos = eltator_control.start_pos.x;
-				Vector3 position2 = eltator_transform.position;
-				position2.x = start_pos;
-				eltator_transform.position = position2;
+				position = eltator_transform.position;
+				position.x = eltator_control.start_pos.x;
+				eltator_transform.position = position;
 			}
 			else
 			{
-				num3 = 0.5f / num3;
-				float num2 = eltator_transform.position.x + num3 * Time.deltaTime;
-				Vector3 position3 = eltator_transform.position;
-				position3.x = num2;
-				eltator_transform.position = position3;
+				float speed_x = 0.5f / distance_x;
+				position = eltator_transform.position;
+				position.x = eltator_transform.position.x + speed_x * Time.deltaTime;
+				eltator_transform.position = position;
 			}
 		}
 		else
@@ -450,10 +447,10 @@ public class Action_Trampoline : Action_Base
 				trampoline_step = TrampolineStep.None;
 				eltator_transform.position = eltator_control.start_pos;
 				eltator_animation.CrossFadeQueued("ear_release_land", 0.1f, QueueMode.PlayNow);
-				eltator_control.effect_star.ShowEffect((float)0, eltator_animation["ear_release_land"].length);
+				eltator_control.effect_star.ShowEffect(0, eltator_animation["ear_release_land"].length);
 				PlayAudioOneShot(Action_Base.eltator_sound.land);
 				eltator_control.SetCurAction(ActionType.Normal);
-				eltator_control.SetMainAniType(MainAniType.Normal, (float)0);
+				eltator_control.SetMainAniType(MainAniType.Normal, 0);
 				return;
 			}
 			// Bounces only while falling, so a pet still rising through the floor keeps going.
@@ -464,23 +461,23 @@ public class Action_Trampoline : Action_Base
 				trampoline_last_bounce_time = Time.time;
 				trampoline_next_shoot_time = Time.time + 0.2f;
 				trampoline_speed.y = 3;
-				trampoline_animation.CrossFadeQueued("trampoline_bounce", (float)0, QueueMode.PlayNow);
+				trampoline_animation.CrossFadeQueued("trampoline_bounce", 0, QueueMode.PlayNow);
 				PlayAudioOneShot(Action_Base.eltator_sound.trampoline_bounce);
 				string text = "trampoline_jumpup";
-				int num5 = UnityEngine.Random.Range(0, 4);
-				if (num5 < 1)
+				int jump_index = UnityEngine.Random.Range(0, 4);
+				if (jump_index < 1)
 				{
 					text = "trampoline_jumpup";
 				}
-				else if (num5 >= 1 && num5 < 2)
+				else if (jump_index >= 1 && jump_index < 2)
 				{
 					text = "trampoline_jumpup_02";
 				}
-				else if (num5 >= 2 && num5 < 3)
+				else if (jump_index >= 2 && jump_index < 3)
 				{
 					text = "trampoline_jumpup_03";
 				}
-				else if (num5 >= 3 && num5 < 4)
+				else if (jump_index >= 3 && jump_index < 4)
 				{
 					text = "trampoline_jumpup_04";
 				}
@@ -491,16 +488,16 @@ public class Action_Trampoline : Action_Base
 		// speed, and only applies while moving toward that wall.
 		if (eltator_transform.position.x > -10.3f && trampoline_speed.x > 0)
 		{
-			Vector3 position4 = eltator_transform.position;
-			position4.x = -10.3f;
-			eltator_transform.position = position4;
+			Vector3 position = eltator_transform.position;
+			position.x = -10.3f;
+			eltator_transform.position = position;
 			trampoline_speed.x = -trampoline_speed.x * 0.5f;
 		}
 		if (eltator_transform.position.x < -11.1f && trampoline_speed.x < 0)
 		{
-			Vector3 position5 = eltator_transform.position;
-			position5.x = -11.1f;
-			eltator_transform.position = position5;
+			Vector3 position = eltator_transform.position;
+			position.x = -11.1f;
+			eltator_transform.position = position;
 			trampoline_speed.x = -trampoline_speed.x * 0.5f;
 		}
 		trampoline_speed.y = trampoline_speed.y + -4.9f * Time.deltaTime;

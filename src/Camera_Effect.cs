@@ -63,59 +63,59 @@ public class Camera_Effect : MonoBehaviour
     
 	public virtual void Update()
 	{
-		Vector3 vector = new Vector3(-10.7f, 2.65586f, -0.2588831f);
-		Vector3 vector2 = new Vector3(-10.7f, 2.771674f, 0.6182984f);
-		Vector3 vector3 = new Vector3(-10.7f, 2.935901f, 2.312433f);
-		Vector3 vector4 = default(Vector3);
+		Vector3 zoom_in_pos = new Vector3(-10.7f, 2.65586f, -0.2588831f);
+		Vector3 zoom_out_pos = new Vector3(-10.7f, 2.771674f, 0.6182984f);
+		Vector3 zoom_out2_pos = new Vector3(-10.7f, 2.935901f, 2.312433f);
+		Vector3 to_target = default(Vector3);
 		// The step covers the ZoomIn-to-ZoomOut distance (about 0.885) in 1/8 s, which is about
 		// 7.1 units/s.
-		float num = Time.deltaTime * (vector2 - vector).magnitude * 8;
+		float step = Time.deltaTime * (zoom_out_pos - zoom_in_pos).magnitude * 8;
 		switch (camera_mode)
 		{
 		case CameraMode.ZoomIn:
-			if (!(camera_pos != vector))
+			if (!(camera_pos != zoom_in_pos))
 			{
 				break;
 			}
-			vector4 = vector - camera_pos;
+			to_target = zoom_in_pos - camera_pos;
 			// Snaps onto the target when within one step, so the camera never overshoots.
-			if (vector4.magnitude < num)
+			if (to_target.magnitude < step)
 			{
-				camera_pos = vector;
+				camera_pos = zoom_in_pos;
 			}
 			else
 			{
-				camera_pos += vector4 * num / vector4.magnitude;
+				camera_pos += to_target * step / to_target.magnitude;
 			}
 			break;
 		case CameraMode.ZoomOut:
-			if (!(camera_pos != vector2))
+			if (!(camera_pos != zoom_out_pos))
 			{
 				break;
 			}
-			vector4 = vector2 - camera_pos;
-			if (vector4.magnitude < num)
+			to_target = zoom_out_pos - camera_pos;
+			if (to_target.magnitude < step)
 			{
-				camera_pos = vector2;
+				camera_pos = zoom_out_pos;
 			}
 			else
 			{
-				camera_pos += vector4 * num / vector4.magnitude;
+				camera_pos += to_target * step / to_target.magnitude;
 			}
 			break;
 		case CameraMode.ZoomOut2:
-			if (!(camera_pos != vector3))
+			if (!(camera_pos != zoom_out2_pos))
 			{
 				break;
 			}
-			vector4 = vector3 - camera_pos;
-			if (vector4.magnitude < num)
+			to_target = zoom_out2_pos - camera_pos;
+			if (to_target.magnitude < step)
 			{
-				camera_pos = vector3;
+				camera_pos = zoom_out2_pos;
 			}
 			else
 			{
-				camera_pos += vector4 * num / vector4.magnitude;
+				camera_pos += to_target * step / to_target.magnitude;
 			}
 			break;
 		}
@@ -124,19 +124,19 @@ public class Camera_Effect : MonoBehaviour
 		transform.position = camera_pos;
 		if (camera_shake != Vector3.zero)
 		{
-			float num3;
+			float decay;
 			if (Time.time - camera_shake_time > 0.05f)
 			{
-				float num2 = Time.time - camera_shake_time;
+				float elapsed = Time.time - camera_shake_time;
 				camera_shake_time = Time.time;
 				// Each flip scales the shake by 1 - 4*elapsed. Example: 0.05 s gives 0.8, and 0.25
 				// s or more stops it.
-				num3 = 1f - num2 * 4f;
-				if (num3 < 0)
+				decay = 1f - elapsed * 4f;
+				if (decay < 0)
 				{
-					num3 = 0;
+					decay = 0;
 				}
-				camera_shake = -camera_shake * num3;
+				camera_shake = -camera_shake * decay;
 				if (camera_shake.magnitude < 0.001f)
 				{
 					camera_shake = Vector3.zero;

@@ -33,18 +33,18 @@ public class Carrot_Gauge : Eltator_Button
 		{
 			real_tex_bar = tex_bar_hd;
 			bar_rect = rect;
-			bar_rect.width = (float)95;
-			bar_rect.height = (float)117;
+			bar_rect.width = 95;
+			bar_rect.height = 117;
 			font_style.font = font_hd;
 			font_style.clipping = TextClipping.Overflow;
 			font_style.alignment = TextAnchor.MiddleCenter;
 			font_style.normal.textColor = Color.white;
-			font_rect.x = rect.x + rect.width / (float)2 - 20;
+			font_rect.x = rect.x + rect.width / 2 - 20;
 			font_rect.y = rect.y + rect.height;
 			// A 1x1 rect with overflow and centred text places the count centred on this point.
-			font_rect.width = (float)1;
-			font_rect.height = (float)1;
-			if ((float)Screen.height > 1024)
+			font_rect.width = 1;
+			font_rect.height = 1;
+			if (Screen.height > 1024)
 			{
 				bar_rect.width = bar_rect.width * 2;
 				bar_rect.height = bar_rect.height * 2;
@@ -54,16 +54,16 @@ public class Carrot_Gauge : Eltator_Button
 		{
 			real_tex_bar = tex_bar;
 			bar_rect = rect;
-			bar_rect.width = (float)45;
-			bar_rect.height = (float)58;
+			bar_rect.width = 45;
+			bar_rect.height = 58;
 			font_style.font = font;
 			font_style.clipping = TextClipping.Overflow;
 			font_style.alignment = TextAnchor.MiddleCenter;
 			font_style.normal.textColor = Color.white;
-			font_rect.x = rect.x + rect.width / (float)2 - 10;
+			font_rect.x = rect.x + rect.width / 2 - 10;
 			font_rect.y = rect.y + rect.height;
-			font_rect.width = (float)1;
-			font_rect.height = (float)1;
+			font_rect.width = 1;
+			font_rect.height = 1;
 		}
 		// The source references are cleared after use, so a second Init would pick null textures
 		// and fonts.
@@ -79,31 +79,30 @@ public class Carrot_Gauge : Eltator_Button
 		{
 			return false;
 		}
-		EltatorControl eltatorControl = EltatorControl.GetInstance();
-		Rect texcoords = bar_rect;
-		Rect position = bar_rect;
+		EltatorControl eltator_control = EltatorControl.GetInstance();
+		Rect screen_rect = bar_rect;
+		Rect source_rect = bar_rect;
 		// A hunger_gauge of 8 means full. Example: 2 gives 0.25.
-		float num = eltatorControl.hunger_gauge / 8f;
-		position.x = (float)0;
-		position.y = (float)0;
-		position.width = (float)1;
-		position.height = num;
+		float fill = eltator_control.hunger_gauge / 8f;
+		source_rect.x = 0;
+		source_rect.y = 0;
+		source_rect.width = 1;
+		source_rect.height = fill;
 		// Draws only the bottom share of the bar. The first rect is the screen area, and the
 		// second is the texture source in UV space.
-		texcoords.y = bar_rect.y + bar_rect.height * (1 - num);
-		texcoords.height = bar_rect.height * num;
+		screen_rect.y = bar_rect.y + bar_rect.height * (1 - fill);
+		screen_rect.height = bar_rect.height * fill;
 		// Graphics.DrawTexture draws immediately, so it runs only on the repaint pass.
 		if (Event.current.type == EventType.Repaint)
 		{
-			Graphics.DrawTexture(texcoords, real_tex_bar, position, 0, 0, 0, 0, (Material)null);
+			Graphics.DrawTexture(screen_rect, real_tex_bar, source_rect, 0, 0, 0, 0, null);
 		}
 		// When the base handles the button this frame, the count label is skipped.
 		if (base.OnGUI())
 		{
 			return true;
 		}
-		int num2 = eltatorControl.carrot_count;
-		UIExtension.DrawShadowLabel(font_rect, num2.ToString(), font_style, 4);
+		UIExtension.DrawShadowLabel(font_rect, eltator_control.carrot_count.ToString(), font_style, 4);
 		return false;
 	}
 }

@@ -39,25 +39,21 @@ public class CostumeItem : MonoBehaviour
 		{
 			return false;
 		}
-		OccupySlotType[] array = occupy_slots;
-		int num = 0;
-		int num2 = array.Length;
-		while (num < num2)
+		int i = 0;
+		while (i < occupy_slots.Length)
 		{
-			OccupySlotType oa = array[num];
-			OccupySlotType[] array2 = item.occupy_slots;
-			int num3 = 0;
-			int num4 = array2.Length;
-			while (num3 < num4)
+			OccupySlotType oa = occupy_slots[i];
+			int j = 0;
+			while (j < item.occupy_slots.Length)
 			{
-				OccupySlotType ob = array2[num3];
+				OccupySlotType ob = item.occupy_slots[j];
 				if (oa == ob)
 				{
 					return true;
 				}
-				num3++;
+				j++;
 			}
-			num++;
+			i++;
 		}
 		return false;
 	}

@@ -7,7 +7,7 @@ using Boo.Lang.Runtime;
 /// read only the real_ textures.
 /// </summary>
 [Serializable]
-public class Eltator_ShopItemUI : object
+public class Eltator_ShopItemUI
 {
 	public UnityEngine.Texture tex_back;
 
@@ -79,17 +79,17 @@ public class Eltator_ShopItemUI : object
 
 	public virtual Eltator_ShopItemUI Clone()
 	{
-		Eltator_ShopItemUI eltator_shopItemUI = new Eltator_ShopItemUI();
-		eltator_shopItemUI.tex_back = this.tex_back;
-		eltator_shopItemUI.tex_back_purchased = this.tex_back_purchased;
-		eltator_shopItemUI.tex_equiped = this.tex_equiped;
-		eltator_shopItemUI.tex_back_hd = this.tex_back_hd;
-		eltator_shopItemUI.tex_back_purchased_hd = this.tex_back_purchased_hd;
-		eltator_shopItemUI.tex_equiped_hd = this.tex_equiped_hd;
-		eltator_shopItemUI.real_back = this.real_back;
-		eltator_shopItemUI.real_back_purchased = this.real_back_purchased;
-		eltator_shopItemUI.real_equiped = this.real_equiped;
-		return eltator_shopItemUI;
+		Eltator_ShopItemUI clone = new Eltator_ShopItemUI();
+		clone.tex_back = this.tex_back;
+		clone.tex_back_purchased = this.tex_back_purchased;
+		clone.tex_equiped = this.tex_equiped;
+		clone.tex_back_hd = this.tex_back_hd;
+		clone.tex_back_purchased_hd = this.tex_back_purchased_hd;
+		clone.tex_equiped_hd = this.tex_equiped_hd;
+		clone.real_back = this.real_back;
+		clone.real_back_purchased = this.real_back_purchased;
+		clone.real_equiped = this.real_equiped;
+		return clone;
 	}
 
 	public virtual int GetWidth()
@@ -145,41 +145,39 @@ public class Eltator_ShopItemUI : object
 			item.icon_texture = EltatorUI.GetInstance().icon_loading;
 			item.LoadIconTexture();
 		}
-		UnityEngine.Rect position = default(UnityEngine.Rect);
-		UnityEngine.Rect position2 = position;
-		float num = (float)item.icon_texture.width;
-		float num2 = (float)item.icon_texture.height;
+		UnityEngine.Rect icon_rect = default(UnityEngine.Rect);
+		float icon_width = item.icon_texture.width;
+		float icon_height = item.icon_texture.height;
 		if (UnityEngine.Screen.height > 1024)
 		{
-			num *= 2f;
-			num2 *= 2f;
+			icon_width *= 2f;
+			icon_height *= 2f;
 		}
-		position2.width = num;
-		position2.height = num2;
+		icon_rect.width = icon_width;
+		icon_rect.height = icon_height;
 		// Centres the icon in the tile: a 300-wide tile at x 50 with a 100-wide icon puts the icon
 		// at x 150.
-		position2.x = (rect.width - position2.width) / 2f + rect.x;
-		position2.y = (rect.height - position2.height) / 2f + rect.y;
-		UnityEngine.GUI.DrawTexture(position2, item.icon_texture, UnityEngine.ScaleMode.StretchToFill, true, 10f);
+		icon_rect.x = (rect.width - icon_rect.width) / 2f + rect.x;
+		icon_rect.y = (rect.height - icon_rect.height) / 2f + rect.y;
+		UnityEngine.GUI.DrawTexture(icon_rect, item.icon_texture, UnityEngine.ScaleMode.StretchToFill, true, 10f);
 		if (UserData.IsPurchasedItem(item.name) && UserData.IsEquipedCostumeItemOnBackup(item.name))
 		{
-			UnityEngine.Rect position3 = default(UnityEngine.Rect);
-			UnityEngine.Rect position4 = position3;
+			UnityEngine.Rect badge_rect = default(UnityEngine.Rect);
 			if (UnityEngine.Screen.height > 1024)
 			{
-				position4.width = (float)real_equiped.width * 2f;
-				position4.height = (float)real_equiped.height * 2f;
+				badge_rect.width = real_equiped.width * 2f;
+				badge_rect.height = real_equiped.height * 2f;
 			}
 			else
 			{
-				position4.width = (float)real_equiped.width;
-				position4.height = (float)real_equiped.height;
+				badge_rect.width = real_equiped.width;
+				badge_rect.height = real_equiped.height;
 			}
 			// The equipped badge sits at 55% of the tile width and rises above the tile top by 35%
 			// of its own height.
-			position4.x = rect.x + rect.width * 5.5f / 10f;
-			position4.y = rect.y - position4.height * 3.5f / 10f;
-			UnityEngine.GUI.DrawTexture(position4, real_equiped, UnityEngine.ScaleMode.StretchToFill, true, 0f);
+			badge_rect.x = rect.x + rect.width * 5.5f / 10f;
+			badge_rect.y = rect.y - badge_rect.height * 3.5f / 10f;
+			UnityEngine.GUI.DrawTexture(badge_rect, real_equiped, UnityEngine.ScaleMode.StretchToFill, true, 0f);
 		}
 		return false;
 	}
@@ -190,7 +188,7 @@ public class Eltator_ShopItemUI : object
 /// EltatorUI's fonts to be ready.
 /// </summary>
 [Serializable]
-public class Eltator_PaidShopItemUI : object
+public class Eltator_PaidShopItemUI
 {
 	public UnityEngine.Texture tex_base;
 
@@ -242,11 +240,9 @@ public class Eltator_PaidShopItemUI : object
 			{
 				UnityEngine.Object.DestroyImmediate(tex_noads, true);
 				UnityEngine.Object.DestroyImmediate(tex_base, true);
-				int i = 0;
-				UnityEngine.Object[] array = tex_money_icons;
-				for (int length = array.Length; i < length; i++)
+				for (int i = 0; i < tex_money_icons.Length; i++)
 				{
-					UnityEngine.Object.DestroyImmediate(array[i], true);
+					UnityEngine.Object.DestroyImmediate(tex_money_icons[i], true);
 				}
 			}
 			// Only the icon array of the unused set is cleared; the single unused textures keep
@@ -262,11 +258,9 @@ public class Eltator_PaidShopItemUI : object
 			{
 				UnityEngine.Object.DestroyImmediate(tex_noads_hd, true);
 				UnityEngine.Object.DestroyImmediate(tex_base_hd, true);
-				int j = 0;
-				UnityEngine.Object[] array2 = tex_money_icons_hd;
-				for (int length2 = array2.Length; j < length2; j++)
+				for (int i = 0; i < tex_money_icons_hd.Length; i++)
 				{
-					UnityEngine.Object.DestroyImmediate(array2[j], true);
+					UnityEngine.Object.DestroyImmediate(tex_money_icons_hd[i], true);
 				}
 			}
 			tex_money_icons_hd = null;
@@ -285,20 +279,20 @@ public class Eltator_PaidShopItemUI : object
 
 	public virtual Eltator_PaidShopItemUI Clone()
 	{
-		Eltator_PaidShopItemUI eltator_PaidShopItemUI = new Eltator_PaidShopItemUI();
-		eltator_PaidShopItemUI.tex_base = this.tex_base;
-		eltator_PaidShopItemUI.tex_base_hd = this.tex_base_hd;
-		eltator_PaidShopItemUI.tex_noads = this.tex_noads;
-		eltator_PaidShopItemUI.tex_noads_hd = this.tex_noads_hd;
-		eltator_PaidShopItemUI.real_base = this.real_base;
-		eltator_PaidShopItemUI.real_noads = this.real_noads;
-		eltator_PaidShopItemUI.real_money_icons = this.real_money_icons;
+		Eltator_PaidShopItemUI clone = new Eltator_PaidShopItemUI();
+		clone.tex_base = this.tex_base;
+		clone.tex_base_hd = this.tex_base_hd;
+		clone.tex_noads = this.tex_noads;
+		clone.tex_noads_hd = this.tex_noads_hd;
+		clone.real_base = this.real_base;
+		clone.real_noads = this.real_noads;
+		clone.real_money_icons = this.real_money_icons;
 		// The styles are shared, not copied, so the colour changes made in OnGUI affect every
 		// clone.
-		eltator_PaidShopItemUI.coin_style = this.coin_style;
-		eltator_PaidShopItemUI.base_style = this.base_style;
-		eltator_PaidShopItemUI.price_style = this.price_style;
-		return eltator_PaidShopItemUI;
+		clone.coin_style = this.coin_style;
+		clone.base_style = this.base_style;
+		clone.price_style = this.price_style;
+		return clone;
 	}
 
 	/// <summary>
@@ -315,33 +309,33 @@ public class Eltator_PaidShopItemUI : object
 		{
 			return;
 		}
-		bool flag = false;
-		bool flag2 = false;
-		// flag marks the pressed look; flag2 marks a tap that began and ended inside the rect with
-		// a recorded press, which is what starts a purchase.
+		bool pressed = false;
+		bool tapped = false;
+		// pressed gives the pressed look; tapped marks a tap that began and ended inside the rect
+		// with a recorded press, which is what starts a purchase.
 		if (InputModule.TouchDown() && EtcModule.InvYPtInRect(rect, InputModule.touch_start.pos))
 		{
-			flag = true;
+			pressed = true;
 			last_down = true;
 		}
 		if (InputModule.TouchMove() && EtcModule.InvYPtInRect(rect, InputModule.touch_move.pos))
 		{
-			flag = true;
+			pressed = true;
 		}
 		if (InputModule.TouchUp())
 		{
 			if (EtcModule.InvYPtInRect(rect, InputModule.touch_start.pos) && EtcModule.InvYPtInRect(rect, InputModule.touch_end.pos))
 			{
-				flag = true;
+				pressed = true;
 				if (last_down)
 				{
-					flag2 = true;
+					tapped = true;
 				}
 			}
 			// Any release clears the press, even one outside this tile.
 			last_down = false;
 		}
-		if (flag2)
+		if (tapped)
 		{
 			if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
 			{
@@ -357,8 +351,8 @@ public class Eltator_PaidShopItemUI : object
 				ShopManager.BuyPaidShopItem(item);
 			}
 		}
-		UnityEngine.Rect position = rect;
-		if (flag)
+		UnityEngine.Rect tile_rect = rect;
+		if (pressed)
 		{
 			if (EltatorUI.GetInstance().hd_mode)
 			{
@@ -366,16 +360,16 @@ public class Eltator_PaidShopItemUI : object
 				{
 					// The pressed tile shifts down by 2, 4 or 8 pixels depending on the resolution
 					// tier.
-					position.y = position.y + 8f;
+					tile_rect.y = tile_rect.y + 8f;
 				}
 				else
 				{
-					position.y = position.y + 4f;
+					tile_rect.y = tile_rect.y + 4f;
 				}
 			}
 			else
 			{
-				position.y = position.y + 2f;
+				tile_rect.y = tile_rect.y + 2f;
 			}
 			coin_style.normal.textColor = new UnityEngine.Color(1f, 1f, 0.6f);
 			price_style.normal.textColor = new UnityEngine.Color(1f, 1f, 0.6f);
@@ -385,71 +379,70 @@ public class Eltator_PaidShopItemUI : object
 			coin_style.normal.textColor = UnityEngine.Color.white;
 			price_style.normal.textColor = UnityEngine.Color.white;
 		}
-		UnityEngine.GUI.DrawTexture(position, real_base, UnityEngine.ScaleMode.StretchToFill, true, 10f);
+		UnityEngine.GUI.DrawTexture(tile_rect, real_base, UnityEngine.ScaleMode.StretchToFill, true, 10f);
 		// money_icon_index must be a valid index into the chosen icon set.
-		UnityEngine.Texture texture = real_money_icons[money_icon_index];
-		UnityEngine.Rect position2 = new UnityEngine.Rect(position.x, position.y, (float)texture.width, (float)texture.height);
+		UnityEngine.Texture money_icon = real_money_icons[money_icon_index];
+		UnityEngine.Rect icon_rect = new UnityEngine.Rect(tile_rect.x, tile_rect.y, money_icon.width, money_icon.height);
 		if (EltatorUI.GetInstance().hd_mode)
 		{
 			if (UnityEngine.Screen.height > 1024)
 			{
-				position2.x = position2.x + 32f;
+				icon_rect.x = icon_rect.x + 32f;
 				// In the doubled layout the icon is placed from the bottom using its doubled
 				// height plus a 32-pixel margin: a 40-pixel icon on a 300-pixel tile lands 300 -
 				// 112 = 188 below the top.
-				position2.y = position2.y + (position.height + (float)((-texture.height - 16) * 2));
-				position2.width = position2.width * 2f;
-				position2.height = position2.height * 2f;
+				icon_rect.y = icon_rect.y + (tile_rect.height + (-money_icon.height - 16) * 2);
+				icon_rect.width = icon_rect.width * 2f;
+				icon_rect.height = icon_rect.height * 2f;
 			}
 			else
 			{
-				position2.x = position2.x + 16f;
-				position2.y = position2.y + (position.height - (float)texture.height - 16f);
+				icon_rect.x = icon_rect.x + 16f;
+				icon_rect.y = icon_rect.y + (tile_rect.height - money_icon.height - 16f);
 			}
 		}
 		else
 		{
-			position2.x = position2.x + 8f;
-			position2.y = position2.y + (position.height - (float)texture.height - 8f);
+			icon_rect.x = icon_rect.x + 8f;
+			icon_rect.y = icon_rect.y + (tile_rect.height - money_icon.height - 8f);
 		}
-		UnityEngine.GUI.DrawTexture(position2, texture, UnityEngine.ScaleMode.StretchToFill, true, 10f);
+		UnityEngine.GUI.DrawTexture(icon_rect, money_icon, UnityEngine.ScaleMode.StretchToFill, true, 10f);
 		if (!UserData.ads_permanently_hided)
 		{
-			UnityEngine.Rect position3 = default(UnityEngine.Rect);
-			UnityEngine.Rect position4 = position3;
+			UnityEngine.Rect noads_rect = default(UnityEngine.Rect);
 			if (UnityEngine.Screen.height > 1024)
 			{
-				position4.width = (float)(real_noads.width * 2);
-				position4.height = (float)(real_noads.height * 2);
+				noads_rect.width = real_noads.width * 2;
+				noads_rect.height = real_noads.height * 2;
 			}
 			else
 			{
-				position4.width = (float)real_noads.width;
-				position4.height = (float)real_noads.height;
+				noads_rect.width = real_noads.width;
+				noads_rect.height = real_noads.height;
 			}
-			position4.x = position.x;
-			position4.y = position.y;
-			UnityEngine.GUI.DrawTexture(position4, real_noads, UnityEngine.ScaleMode.StretchToFill, true, 10f);
+			noads_rect.x = tile_rect.x;
+			noads_rect.y = tile_rect.y;
+			UnityEngine.GUI.DrawTexture(noads_rect, real_noads, UnityEngine.ScaleMode.StretchToFill, true, 10f);
 		}
-		UnityEngine.Rect position5 = position;
+		UnityEngine.Rect amount_rect = tile_rect;
 		if (EltatorUI.GetInstance().hd_mode)
 		{
-			position5.y = position5.y + 8f;
+			amount_rect.y = amount_rect.y + 8f;
 			if (UnityEngine.Screen.height > 1024)
 			{
-				position5.y = position5.y + 30f;
+				amount_rect.y = amount_rect.y + 30f;
 			}
 		}
 		else
 		{
-			position5.y = position5.y + 4f;
+			amount_rect.y = amount_rect.y + 4f;
 		}
-		UIExtension.DrawShadowLabel(position5, item.amount.ToString(), coin_style, EltatorUI.GetInstance().shadow_offset);
+		UIExtension.DrawShadowLabel(amount_rect, item.amount.ToString(), coin_style, EltatorUI.GetInstance().shadow_offset);
 		// The price label is drawn everywhere but Android, at fixed offsets that double at each
 		// tier, e.g. 213, 430, 860 across.
 		if (!AndroidHelp.IsAndroid())
 		{
-			UnityEngine.Rect target_rect = position;
+			UnityEngine.Rect target_rect = tile_rect;
 			if (EltatorUI.GetInstance().hd_mode)
 			{
 				if (UnityEngine.Screen.height > 1024)
@@ -506,18 +499,11 @@ public class UIExtension : UnityEngine.MonoBehaviour
 			}
 		}
 		old = style.normal.textColor;
-		float num = style.normal.textColor.r * 0.1f;
-		UnityEngine.Color color = style.normal.textColor;
-		color.r = num;
-		style.normal.textColor = color;
-		float num2 = style.normal.textColor.g * 0.1f;
-		UnityEngine.Color color4 = style.normal.textColor;
-		color4.g = num2;
-		style.normal.textColor = color4;
-		float num3 = style.normal.textColor.b * 0.1f;
-		UnityEngine.Color color7 = style.normal.textColor;
-		color7.b = num3;
-		style.normal.textColor = color7;
+		UnityEngine.Color shadow = style.normal.textColor;
+		shadow.r *= 0.1f;
+		shadow.g *= 0.1f;
+		shadow.b *= 0.1f;
+		style.normal.textColor = shadow;
 		style.clipping = UnityEngine.TextClipping.Overflow;
 		UnityEngine.GUI.Label(new UnityEngine.Rect(target_rect.x - offset, target_rect.y + offset, target_rect.width, target_rect.height), text, style);
 		style.normal.textColor = old;
@@ -553,24 +539,22 @@ public class UIExtension : UnityEngine.MonoBehaviour
 	/// </summary>
 	public static void DrawLine(UnityEngine.Vector3 pointA, UnityEngine.Vector3 pointB, UnityEngine.Color color, float width)
 	{
-		UnityEngine.Vector3 vector = pointA;
-		UnityEngine.Vector3 vector2 = pointB;
-		vector.y = (float)UnityEngine.Screen.height - vector.y;
-		vector.z = 0f;
-		vector2.y = (float)UnityEngine.Screen.height - vector2.y;
-		vector2.z = 0f;
-		for (int i = 0; (float)i < width; i++)
+		pointA.y = UnityEngine.Screen.height - pointA.y;
+		pointA.z = 0f;
+		pointB.y = UnityEngine.Screen.height - pointB.y;
+		pointB.z = 0f;
+		for (int i = 0; i < width; i++)
 		{
 			UnityEngine.GL.Color(color);
-			UnityEngine.GL.Vertex(vector + new UnityEngine.Vector3(0f, (float)(-(float)i), 0f));
+			UnityEngine.GL.Vertex(pointA + new UnityEngine.Vector3(0f, -i, 0f));
 			UnityEngine.GL.Color(color);
-			UnityEngine.GL.Vertex(vector2 + new UnityEngine.Vector3(0f, (float)(-(float)i), 0f));
+			UnityEngine.GL.Vertex(pointB + new UnityEngine.Vector3(0f, -i, 0f));
 		}
 	}
 }
 
 [Serializable]
-public class PurchasedItem : object
+public class PurchasedItem
 {
 	public string name;
 
