@@ -110,9 +110,8 @@ public class UserData
 	/// </summary>
 	public static bool ReadUserDataFromFile()
 	{
-		string text = null;
 		bool result;
-		text = FileUtils.ReadAllText("/user_data.txt");
+		string text = FileUtils.ReadAllText("/user_data.txt");
 		if (string.IsNullOrEmpty(text))
 		{
 			UnityEngine.Debug.Log("ReadUserDataFromFile fail");
@@ -121,8 +120,8 @@ public class UserData
 		else
 		{
 			UnityEngine.Debug.Log("ReadShopDataFromFile success");
-			JSONObject jSONObject = new JSONObject(text);
-			ParseUserData(jSONObject);
+			JSONObject json_data = new JSONObject(text);
+			ParseUserData(json_data);
 			result = true;
 		}
 		return result;
@@ -156,14 +155,13 @@ public class UserData
 	/// </summary>
 	public static void TryWebCall(object local_url, WebCallType call_type)
 	{
-		object @object = local_url;
 		if (!(local_url is string))
 		{
-			@object = Boo.Lang.Runtime.RuntimeServices.Coerce(@object, typeof(string));
+			local_url = Boo.Lang.Runtime.RuntimeServices.Coerce(local_url, typeof(string));
 		}
-		WebCallDelegate webCallDelegate = new WebCallDelegate((string)@object, ((UnityEngine.Component)eltator_control).gameObject, "WebCall_For_UserData");
-		webCallDelegate.user_data = call_type;
-		WWWUtil.GetInstance().StartCoroutine_Auto(WWWUtil.GetInstance().WebCall(webCallDelegate));
+		WebCallDelegate @delegate = new WebCallDelegate((string)local_url, eltator_control.gameObject, "WebCall_For_UserData");
+		@delegate.user_data = call_type;
+		WWWUtil.GetInstance().StartCoroutine_Auto(WWWUtil.GetInstance().WebCall(@delegate));
 	}
 
 	/// <summary>
@@ -173,33 +171,32 @@ public class UserData
 	public static bool ReadEquipedDataFromFile()
 	{
 		string text = FileUtils.ReadAllText("/equiped_data.txt");
-		bool flag;
+		bool result;
 		if (string.IsNullOrEmpty(text))
 		{
 			UnityEngine.Debug.Log("ReadEquipedDataFromFile fail");
-			flag = false;
+			result = false;
 		}
 		else
 		{
-			((System.Collections.CollectionBase)equiped_items).Clear();
-			JSONObject jSONObject = new JSONObject(text);
-			System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)jSONObject.list);
+			equiped_items.Clear();
+			JSONObject json_data = new JSONObject(text);
+			System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(json_data.list);
 			while (enumerator.MoveNext())
 			{
 				object current = enumerator.Current;
-				object object2 = current;
 				if (!(current is JSONObject))
 				{
-					object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(JSONObject));
+					current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(JSONObject));
 				}
-				JSONObject jSONObject2 = (JSONObject)object2;
-				equiped_items.Add((object)jSONObject2.str);
-				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)jSONObject2);
+				JSONObject name = (JSONObject)current;
+				equiped_items.Add(name.str);
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, name);
 			}
-			UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("ReadEquipedDataFromFile success : ", ((System.Collections.CollectionBase)equiped_items).Count.ToString()));
-			flag = true;
+			UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("ReadEquipedDataFromFile success : ", equiped_items.Count.ToString()));
+			result = true;
 		}
-		return flag;
+		return result;
 	}
 
 	/// <summary>
@@ -208,24 +205,23 @@ public class UserData
 	/// </summary>
 	public static void WriteEquipedDataToFile()
 	{
-		JSONObject jSONObject = new JSONObject(JSONObject.Type.ARRAY);
-		string text = null;
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)equiped_items);
+		JSONObject json_data = new JSONObject(JSONObject.Type.ARRAY);
+		string name = null;
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(equiped_items);
 		while (enumerator.MoveNext())
 		{
 			object current = enumerator.Current;
-			object object2 = current;
 			if (!(current is string))
 			{
-				object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(string));
+				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(string));
 			}
-			text = (string)object2;
-			JSONObject jSONObject2 = new JSONObject(JSONObject.Type.STRING);
-			jSONObject2.str = text;
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)text);
-			jSONObject.list.Add((object)jSONObject2);
+			name = (string)current;
+			JSONObject name_json = new JSONObject(JSONObject.Type.STRING);
+			name_json.str = name;
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, name);
+			json_data.list.Add(name_json);
 		}
-		FileUtils.WriteAllText("/equiped_data.txt", jSONObject.print());
+		FileUtils.WriteAllText("/equiped_data.txt", json_data.print());
 		UnityEngine.Debug.Log("WriteEquipedDataToFile success");
 	}
 
@@ -239,24 +235,23 @@ public class UserData
 		{
 			return;
 		}
-		WebCallType webCallType = (WebCallType)@delegate.user_data;
-		JSONObject jSONObject = null;
-		JSONObject jSONObject2 = null;
-		JSONObject jSONObject3 = null;
-		JSONObject jSONObject4 = null;
-		JSONObject jSONObject5 = null;
-		WebCallType webCallType2 = webCallType;
-		if (webCallType2 == WebCallType.GetUserData)
+		WebCallType call_type = (WebCallType)@delegate.user_data;
+		JSONObject json_data = null;
+		JSONObject json_data_result = null;
+		JSONObject json_data_carrot = null;
+		JSONObject json_data_revision_id = null;
+		JSONObject json_data_freecash = null;
+		if (call_type == WebCallType.GetUserData)
 		{
-			jSONObject = new JSONObject(@delegate.www.text);
-			jSONObject2 = jSONObject.GetField("result");
+			json_data = new JSONObject(@delegate.www.text);
+			json_data_result = json_data.GetField("result");
 			// Only "update" carries new data. "latest" means the server's revision matches the
 			// revision_id sent, and anything else is an error.
-			if (jSONObject2.str != "update" && jSONObject2.str != "latest")
+			if (json_data_result.str != "update" && json_data_result.str != "latest")
 			{
-				UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("GetUserData fail : ", jSONObject2.str));
+				UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("GetUserData fail : ", json_data_result.str));
 			}
-			else if (jSONObject2.str == "latest")
+			else if (json_data_result.str == "latest")
 			{
 				UnityEngine.Debug.Log("user shop data is latest");
 			}
@@ -265,49 +260,49 @@ public class UserData
 				UnityEngine.Debug.Log("ReadUserDataFromWeb success");
 				// The raw reply is saved only after it parses, so the file always holds a full
 				// user data object with the same shape.
-				if (ParseUserData(jSONObject))
+				if (ParseUserData(json_data))
 				{
 					WriteUserDataToFile(@delegate.www.text);
 				}
 			}
 		}
-		else if (webCallType2 == WebCallType.RequestFreeCash)
+		else if (call_type == WebCallType.RequestFreeCash)
 		{
-			jSONObject = new JSONObject(@delegate.www.text);
-			jSONObject2 = jSONObject.GetField("result");
-			if (jSONObject2.str != "success")
+			json_data = new JSONObject(@delegate.www.text);
+			json_data_result = json_data.GetField("result");
+			if (json_data_result.str != "success")
 			{
-				UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("RequestFreeCash fail:", jSONObject2.str));
+				UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("RequestFreeCash fail:", json_data_result.str));
 			}
 			else
 			{
-				jSONObject3 = jSONObject.GetField("carrot");
-				jSONObject4 = jSONObject.GetField("revision_id");
-				jSONObject5 = jSONObject.GetField("freecash");
+				json_data_carrot = json_data.GetField("carrot");
+				json_data_revision_id = json_data.GetField("revision_id");
+				json_data_freecash = json_data.GetField("freecash");
 				// The free cash reply overwrites carrot and revision_id but is not written to the
 				// user data file.
-				carrot = (int)jSONObject3.n;
-				revision_id = (int)jSONObject4.n;
-				eltator_control.ShowFreecashNotif((int)jSONObject5.n);
+				carrot = (int)json_data_carrot.n;
+				revision_id = (int)json_data_revision_id.n;
+				eltator_control.ShowFreecashNotif((int)json_data_freecash.n);
 				UnityEngine.Debug.Log("RequestFreeCash success");
 			}
 		}
-		else if (webCallType2 == WebCallType.GetGameVersion)
+		else if (call_type == WebCallType.GetGameVersion)
 		{
 			UnityEngine.Debug.Log(@delegate.www.text);
-			jSONObject = new JSONObject(@delegate.www.text);
-			jSONObject2 = jSONObject.GetField("result");
-			if (jSONObject2.str != "success")
+			json_data = new JSONObject(@delegate.www.text);
+			json_data_result = json_data.GetField("result");
+			if (json_data_result.str != "success")
 			{
-				UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("GetGameVersion fail:", jSONObject2.str));
+				UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("GetGameVersion fail:", json_data_result.str));
 			}
 			else
 			{
-				JSONObject jSONObject6 = jSONObject.GetField("version");
-				UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("GetGameVersion : ", jSONObject6.n.ToString()));
+				JSONObject json_data_version = json_data.GetField("version");
+				UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("GetGameVersion : ", json_data_version.n.ToString()));
 				// Prompts when the server version is above 2. Equal or lower values, including
 				// non-numeric 0, do nothing.
-				if (!(jSONObject6.n <= 2f))
+				if (!(json_data_version.n <= 2f))
 				{
 					EtcModule.AlertView(string.Empty, "The new version is released. Would you like to update?", "cancel", "update", "eltator", "AlertView_GameVersion", string.Empty);
 				}
@@ -320,9 +315,9 @@ public class UserData
 	/// </summary>
 	public static void AlertView_GameVersion(string param)
 	{
-		JSONObject jSONObject = new JSONObject(param);
-		JSONObject field = jSONObject.GetField("result");
-		if (!(field.str != "other"))
+		JSONObject json_data = new JSONObject(param);
+		JSONObject json_data_result = json_data.GetField("result");
+		if (!(json_data_result.str != "other"))
 		{
 			EtcModule.OpenStoreLink();
 		}
@@ -335,41 +330,36 @@ public class UserData
 	/// </summary>
 	public static bool ParseUserData(JSONObject json_data)
 	{
-		JSONObject field = json_data.GetField("revision_id");
-		JSONObject field2 = json_data.GetField("purchased_items");
-		JSONObject field3 = json_data.GetField("carrot");
+		JSONObject json_data_revision_id = json_data.GetField("revision_id");
+		JSONObject json_data_purchased_items = json_data.GetField("purchased_items");
+		JSONObject json_data_carrot = json_data.GetField("carrot");
 		bool result;
-		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(field, null) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(field2, null) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(field3, null))
+		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(json_data_revision_id, null) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(json_data_purchased_items, null) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(json_data_carrot, null))
 		{
 			UnityEngine.Debug.LogError("parse user data error");
 			result = false;
 		}
 		else
 		{
-			revision_id = (int)field.n;
-			carrot = (int)field3.n;
-			((System.Collections.CollectionBase)purchased_items).Clear();
-			JSONObject jSONObject = null;
-			JSONObject jSONObject2 = null;
-			jSONObject = field2.GetField("header");
-			jSONObject2 = field2.GetField("list");
-			int num = 0;
-			while (num < jSONObject2.list.Count)
+			revision_id = (int)json_data_revision_id.n;
+			carrot = (int)json_data_carrot.n;
+			purchased_items.Clear();
+			JSONObject json_data_header = json_data_purchased_items.GetField("header");
+			JSONObject json_data_list = json_data_purchased_items.GetField("list");
+			int i = 0;
+			while (i < json_data_list.list.Count)
 			{
-				PurchasedItem purchasedItem = new PurchasedItem();
-				PurchasedItem purchasedItem2 = purchasedItem;
-				JSONObject json = jSONObject;
-				object obj = jSONObject2.list[num];
-				object obj2 = obj;
-				if (!(obj is JSONObject))
+				PurchasedItem purchased_item = new PurchasedItem();
+				object row = json_data_list.list[i];
+				if (!(row is JSONObject))
 				{
-					obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(JSONObject));
+					row = Boo.Lang.Runtime.RuntimeServices.Coerce(row, typeof(JSONObject));
 				}
-				if (purchasedItem2.Parse(json, (JSONObject)obj2))
+				if (purchased_item.Parse(json_data_header, (JSONObject)row))
 				{
-					purchased_items.Add((object)purchasedItem);
+					purchased_items.Add(purchased_item);
 				}
-				num++;
+				i++;
 			}
 			result = true;
 		}
@@ -382,27 +372,24 @@ public class UserData
 	/// </summary>
 	public static void AddPurchasedItem(JSONObject json_data)
 	{
-		JSONObject jSONObject = null;
-		JSONObject jSONObject2 = null;
-		jSONObject = json_data.GetField("header");
-		jSONObject2 = json_data.GetField("list");
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)jSONObject2.list);
+		JSONObject json_data_header = json_data.GetField("header");
+		JSONObject json_data_list = json_data.GetField("list");
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(json_data_list.list);
 		while (enumerator.MoveNext())
 		{
 			object current = enumerator.Current;
-			object object2 = current;
 			if (!(current is JSONObject))
 			{
-				object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(JSONObject));
+				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(JSONObject));
 			}
-			JSONObject json = (JSONObject)object2;
-			PurchasedItem purchasedItem = new PurchasedItem();
-			if (purchasedItem.Parse(jSONObject, json))
+			JSONObject row = (JSONObject)current;
+			PurchasedItem purchased_item = new PurchasedItem();
+			if (purchased_item.Parse(json_data_header, row))
 			{
-				purchased_items.Add((object)purchasedItem);
-				EquipCostumeItem(purchasedItem.name, false);
+				purchased_items.Add(purchased_item);
+				EquipCostumeItem(purchased_item.name, false);
 				BackupEquipedData();
-				EtcModule.LogAnalyticsEvent("EquipCostumeItem", Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("{\"item\":\"", purchasedItem.name), "\"}"));
+				EtcModule.LogAnalyticsEvent("EquipCostumeItem", Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("{\"item\":\"", purchased_item.name), "\"}"));
 			}
 		}
 	}
@@ -420,17 +407,15 @@ public class UserData
 			{
 				return;
 			}
-			int i = 0;
-			MaterialTargets[] array = item.skin_targets;
-			for (int length = ((System.Array)array).Length; i < length; i++)
+			for (int i = 0; i < item.skin_targets.Length; i++)
 			{
-				array[i].target.renderer.sharedMaterial = array[i].material;
+				item.skin_targets[i].target.renderer.sharedMaterial = item.skin_targets[i].material;
 			}
 		}
 		else
 		{
-			((UnityEngine.Component)item).gameObject.active = @bool;
-			eltator_control.AllRendererEnable(((UnityEngine.Component)item).gameObject, @bool);
+			item.gameObject.active = @bool;
+			eltator_control.AllRendererEnable(item.gameObject, @bool);
 		}
 	}
 
@@ -440,35 +425,33 @@ public class UserData
 	/// </summary>
 	public static void PrepareCostumeItems()
 	{
-		UnityEngine.Component[] array = null;
-		array = ((UnityEngine.Component)eltator_control).gameObject.GetComponentsInChildren(typeof(CostumeItem));
-		int num = 0;
-		UnityEngine.Component[] array2 = array;
-		for (int length = ((System.Array)array2).Length; num < length; num++)
+		UnityEngine.Component[] items = eltator_control.gameObject.GetComponentsInChildren(typeof(CostumeItem));
+		for (int i = 0; i < items.Length; i++)
 		{
-			if (!((CostumeItem)(object)array2[num]).base_item)
+			CostumeItem item = (CostumeItem)items[i];
+			if (!item.base_item)
 			{
-				if (((CostumeItem)(object)array2[num]).skin_material)
+				if (item.skin_material)
 				{
-					costume_items[(object)((CostumeItem)(object)array2[num]).costume_name] = (CostumeItem)(object)array2[num];
+					costume_items[item.costume_name] = item;
 				}
 				else
 				{
-					costume_items[(object)((UnityEngine.Object)((UnityEngine.Component)(CostumeItem)(object)array2[num]).gameObject).name] = (CostumeItem)(object)array2[num];
+					costume_items[item.gameObject.name] = item;
 				}
-				ShowCostumeItem((CostumeItem)(object)array2[num], false);
+				ShowCostumeItem(item, false);
 			}
 			else
 			{
-				if (((CostumeItem)(object)array2[num]).skin_material)
+				if (item.skin_material)
 				{
-					base_costume_items[(object)((UnityEngine.Object)(CostumeItem)(object)array2[num]).name] = (CostumeItem)(object)array2[num];
+					base_costume_items[item.name] = item;
 				}
 				else
 				{
-					base_costume_items[(object)((UnityEngine.Object)((UnityEngine.Component)(CostumeItem)(object)array2[num]).gameObject).name] = (CostumeItem)(object)array2[num];
+					base_costume_items[item.gameObject.name] = item;
 				}
-				ShowCostumeItem((CostumeItem)(object)array2[num], true);
+				ShowCostumeItem(item, true);
 			}
 		}
 		UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition(costume_items.Count.ToString(), " costume items"));
@@ -480,38 +463,36 @@ public class UserData
 	/// </summary>
 	public static void ApplyEquipedData()
 	{
-		System.Collections.DictionaryEntry dictionaryEntry = default(System.Collections.DictionaryEntry);
-		CostumeItem costumeItem = null;
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)costume_items);
+		System.Collections.DictionaryEntry entry = default(System.Collections.DictionaryEntry);
+		CostumeItem costume_item = null;
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(costume_items);
 		while (enumerator.MoveNext())
 		{
-			dictionaryEntry = (System.Collections.DictionaryEntry)enumerator.Current;
-			object value = dictionaryEntry.Value;
-			object object2 = value;
+			entry = (System.Collections.DictionaryEntry)enumerator.Current;
+			object value = entry.Value;
 			if (!(value is CostumeItem))
 			{
-				object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(CostumeItem));
+				value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(CostumeItem));
 			}
-			costumeItem = (CostumeItem)object2;
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)dictionaryEntry);
-			ShowCostumeItem(costumeItem, false);
+			costume_item = (CostumeItem)value;
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, entry);
+			ShowCostumeItem(costume_item, false);
 		}
-		object obj = (object)null;
-		System.Collections.IEnumerator enumerator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)equiped_items);
+		object name = null;
+		System.Collections.IEnumerator enumerator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(equiped_items);
 		while (enumerator2.MoveNext())
 		{
-			obj = enumerator2.Current;
-			object obj2 = ((System.Collections.Hashtable)costume_items)[obj];
-			object object2 = obj2;
-			if (!(obj2 is CostumeItem))
+			name = enumerator2.Current;
+			object found = costume_items[name];
+			if (!(found is CostumeItem))
 			{
-				object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(CostumeItem));
+				found = Boo.Lang.Runtime.RuntimeServices.Coerce(found, typeof(CostumeItem));
 			}
-			CostumeItem costumeItem2 = (CostumeItem)object2;
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, obj);
-			if ((UnityEngine.Object)costumeItem2)
+			CostumeItem equiped_item = (CostumeItem)found;
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, name);
+			if (equiped_item)
 			{
-				ShowCostumeItem(costumeItem2, true);
+				ShowCostumeItem(equiped_item, true);
 			}
 		}
 		ReadjustBaseCostumeItems();
@@ -523,49 +504,47 @@ public class UserData
 	/// </summary>
 	public static void ReadjustBaseCostumeItems()
 	{
-		System.Collections.DictionaryEntry dictionaryEntry = default(System.Collections.DictionaryEntry);
-		CostumeItem costumeItem = null;
-		bool flag = false;
-		object obj = (object)null;
-		CostumeItem costumeItem2 = null;
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)base_costume_items);
+		System.Collections.DictionaryEntry entry = default(System.Collections.DictionaryEntry);
+		CostumeItem base_item = null;
+		bool overlapped = false;
+		object name = null;
+		CostumeItem equiped_item = null;
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(base_costume_items);
 		while (enumerator.MoveNext())
 		{
-			dictionaryEntry = (System.Collections.DictionaryEntry)enumerator.Current;
-			object value = dictionaryEntry.Value;
-			object object2 = value;
+			entry = (System.Collections.DictionaryEntry)enumerator.Current;
+			object value = entry.Value;
 			if (!(value is CostumeItem))
 			{
-				object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(CostumeItem));
+				value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(CostumeItem));
 			}
-			costumeItem = (CostumeItem)object2;
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)dictionaryEntry);
-			flag = false;
-			System.Collections.IEnumerator enumerator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)equiped_items);
+			base_item = (CostumeItem)value;
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, entry);
+			overlapped = false;
+			System.Collections.IEnumerator enumerator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(equiped_items);
 			while (enumerator2.MoveNext())
 			{
-				obj = enumerator2.Current;
-				object obj2 = ((System.Collections.Hashtable)costume_items)[obj];
-				object object3 = obj2;
-				if (!(obj2 is CostumeItem))
+				name = enumerator2.Current;
+				object found = costume_items[name];
+				if (!(found is CostumeItem))
 				{
-					object3 = Boo.Lang.Runtime.RuntimeServices.Coerce(object3, typeof(CostumeItem));
+					found = Boo.Lang.Runtime.RuntimeServices.Coerce(found, typeof(CostumeItem));
 				}
-				costumeItem2 = (CostumeItem)object3;
-				UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, obj);
-				if ((UnityEngine.Object)costumeItem2 && costumeItem2.IsOverlapped(costumeItem))
+				equiped_item = (CostumeItem)found;
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, name);
+				if (equiped_item && equiped_item.IsOverlapped(base_item))
 				{
-					flag = true;
+					overlapped = true;
 					break;
 				}
 			}
-			if (flag)
+			if (overlapped)
 			{
-				ShowCostumeItem(costumeItem, false);
+				ShowCostumeItem(base_item, false);
 			}
 			else
 			{
-				ShowCostumeItem(costumeItem, true);
+				ShowCostumeItem(base_item, true);
 			}
 		}
 	}
@@ -577,45 +556,43 @@ public class UserData
 	/// </summary>
 	public static void EquipCostumeItem(string item_name, bool preview_mode)
 	{
-		object obj = ((System.Collections.Hashtable)costume_items)[(object)item_name];
-		object obj2 = obj;
-		if (!(obj is CostumeItem))
+		object value = costume_items[item_name];
+		if (!(value is CostumeItem))
 		{
-			obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(CostumeItem));
+			value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(CostumeItem));
 		}
-		CostumeItem costumeItem = (CostumeItem)obj2;
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-		object obj3 = (object)null;
-		CostumeItem costumeItem2 = null;
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)equiped_items);
+		CostumeItem costume_item = (CostumeItem)value;
+		UnityScript.Lang.Array items = new UnityScript.Lang.Array();
+		object name = null;
+		CostumeItem equiped_item = null;
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(equiped_items);
 		while (enumerator.MoveNext())
 		{
-			obj3 = enumerator.Current;
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(obj3, (object)item_name))
+			name = enumerator.Current;
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(name, item_name))
 			{
 				continue;
 			}
-			object obj4 = ((System.Collections.Hashtable)costume_items)[obj3];
-			object obj5 = obj4;
-			if (!(obj4 is CostumeItem))
+			object found = costume_items[name];
+			if (!(found is CostumeItem))
 			{
-				obj5 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj5, typeof(CostumeItem));
+				found = Boo.Lang.Runtime.RuntimeServices.Coerce(found, typeof(CostumeItem));
 			}
-			costumeItem2 = (CostumeItem)obj5;
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, obj3);
-			if (!(UnityEngine.Object)costumeItem2 || !costumeItem2.IsOverlapped(costumeItem))
+			equiped_item = (CostumeItem)found;
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, name);
+			if (!equiped_item || !equiped_item.IsOverlapped(costume_item))
 			{
-				array.Add(obj3);
-				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, obj3);
+				items.Add(name);
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, name);
 			}
 			else
 			{
-				ShowCostumeItem(costumeItem2, false);
+				ShowCostumeItem(equiped_item, false);
 			}
 		}
-		ShowCostumeItem(costumeItem, true);
-		array.Add((object)item_name);
-		equiped_items = array;
+		ShowCostumeItem(costume_item, true);
+		items.Add(item_name);
+		equiped_items = items;
 		ReadjustBaseCostumeItems();
 	}
 
@@ -625,43 +602,42 @@ public class UserData
 	/// </summary>
 	public static void UnequipCostumeItem(string item_name, bool preview_mode)
 	{
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-		object obj = (object)null;
-		CostumeItem costumeItem = null;
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)equiped_items);
+		UnityScript.Lang.Array items = new UnityScript.Lang.Array();
+		object name = null;
+		CostumeItem costume_item = null;
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(equiped_items);
 		while (enumerator.MoveNext())
 		{
-			obj = enumerator.Current;
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(obj, (object)item_name))
+			name = enumerator.Current;
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(name, item_name))
 			{
-				object obj2 = ((System.Collections.Hashtable)costume_items)[(object)item_name];
-				object object2 = obj2;
-				if (!(obj2 is CostumeItem))
+				object found = costume_items[item_name];
+				if (!(found is CostumeItem))
 				{
-					object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(CostumeItem));
+					found = Boo.Lang.Runtime.RuntimeServices.Coerce(found, typeof(CostumeItem));
 				}
-				costumeItem = (CostumeItem)object2;
-				if ((UnityEngine.Object)costumeItem)
+				costume_item = (CostumeItem)found;
+				if (costume_item)
 				{
-					ShowCostumeItem(costumeItem, false);
+					ShowCostumeItem(costume_item, false);
 				}
 				continue;
 			}
-			array.Add(obj);
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, obj);
+			items.Add(name);
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, name);
 		}
-		equiped_items = array;
+		equiped_items = items;
 		ReadjustBaseCostumeItems();
 	}
 
 	public static bool IsEquipedCostumeItem(string item_name)
 	{
-		object obj = (object)null;
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)equiped_items);
+		object name = null;
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(equiped_items);
 		while (enumerator.MoveNext())
 		{
-			obj = enumerator.Current;
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(obj, (object)item_name))
+			name = enumerator.Current;
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(name, item_name))
 			{
 				return true;
 			}
@@ -671,12 +647,12 @@ public class UserData
 
 	public static bool IsEquipedCostumeItemOnBackup(string item_name)
 	{
-		object obj = (object)null;
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)equiped_items_backup);
+		object name = null;
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(equiped_items_backup);
 		while (enumerator.MoveNext())
 		{
-			obj = enumerator.Current;
-			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(obj, (object)item_name))
+			name = enumerator.Current;
+			if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(name, item_name))
 			{
 				return true;
 			}
@@ -686,19 +662,17 @@ public class UserData
 
 	public static bool IsPurchasedItem(string item_name)
 	{
-		object @object = (object)null;
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)purchased_items);
-		PurchasedItem purchasedItem = null;
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(purchased_items);
+		PurchasedItem purchased_item = null;
 		while (enumerator.MoveNext())
 		{
-			@object = enumerator.Current;
-			object object2 = @object;
-			if (!(@object is PurchasedItem))
+			object current = enumerator.Current;
+			if (!(current is PurchasedItem))
 			{
-				object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(PurchasedItem));
+				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(PurchasedItem));
 			}
-			purchasedItem = (PurchasedItem)object2;
-			if (purchasedItem.name == item_name)
+			purchased_item = (PurchasedItem)current;
+			if (purchased_item.name == item_name)
 			{
 				return true;
 			}
@@ -712,20 +686,19 @@ public class UserData
 	/// </summary>
 	public static void BackupEquipedData()
 	{
-		((System.Collections.CollectionBase)equiped_items_backup).Clear();
-		string text = null;
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)equiped_items);
+		equiped_items_backup.Clear();
+		string name = null;
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(equiped_items);
 		while (enumerator.MoveNext())
 		{
 			object current = enumerator.Current;
-			object object2 = current;
 			if (!(current is string))
 			{
-				object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(string));
+				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(string));
 			}
-			text = (string)object2;
-			equiped_items_backup.Add((object)text);
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)text);
+			name = (string)current;
+			equiped_items_backup.Add(name);
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, name);
 		}
 	}
 
@@ -734,20 +707,19 @@ public class UserData
 	/// </summary>
 	public static void RestoreBackupedEquipedData()
 	{
-		((System.Collections.CollectionBase)equiped_items).Clear();
-		string text = null;
-		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)equiped_items_backup);
+		equiped_items.Clear();
+		string name = null;
+		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(equiped_items_backup);
 		while (enumerator.MoveNext())
 		{
 			object current = enumerator.Current;
-			object object2 = current;
 			if (!(current is string))
 			{
-				object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(string));
+				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(string));
 			}
-			text = (string)object2;
-			equiped_items.Add((object)text);
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)text);
+			name = (string)current;
+			equiped_items.Add(name);
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, name);
 		}
 		ApplyEquipedData();
 	}
