@@ -100,8 +100,8 @@ public class Action_Dance : Action_Base
 	{
 		if(dance_step == DanceStep.None) return;
 		
-		string ef = "dance_01";
-		if(is_zombie_skin) ef = "zombie_dance";
+		string loop_ani_name = "dance_01";
+		if(is_zombie_skin) loop_ani_name = "zombie_dance";
 		
 		// The zombie dance has no extra moves and just loops.
 		if(!is_zombie_skin && Time.time >= dance_next_ani_time)
@@ -109,9 +109,9 @@ public class Action_Dance : Action_Base
 			if(dance_index == 0)
 			{
 				// Each burst picks one move and repeats it dance_next_count times.
-				int it = EtcModule.IntRandom(0,2);
-				if(it==0) dance_ani_name = "dance_02";
-				else if(it==2) dance_ani_name = "dance_03";
+				int pick = EtcModule.IntRandom(0,2);
+				if(pick==0) dance_ani_name = "dance_02";
+				else if(pick==2) dance_ani_name = "dance_03";
 				else dance_ani_name = "dance_04";
 			}
 			
@@ -144,6 +144,6 @@ public class Action_Dance : Action_Base
 		}
 		
 		// Base dance is kept fading in every frame; queued moves on layer 1 play over it.
-		eltator_animation.CrossFade(ef);
+		eltator_animation.CrossFade(loop_ani_name);
 	}
 }

@@ -31,7 +31,7 @@ public class Action_EarHold : Action_Base {
 
 	private float earlift_ani_last_time = 0;
 	private float earlift_ani_index = 0;
-	private float earlife_ani_last_time2 = 0;
+	private float earlift_foot_ani_last_time = 0;
 
 	/// <summary>
 	/// The previous touch sample. Drag deltas are measured from here, so it must be refreshed on
@@ -108,7 +108,7 @@ public class Action_EarHold : Action_Base {
 					throw_dir_vec = Vector3.zero;
 					Vector3 touch_diff = touch_end.pos - this.touch_last.pos;
 					touch_diff.Normalize();
-					TouchData lastRData = touch_end;
+					TouchData chain_start = touch_end;
 					{
 						// Walk the samples from newest to oldest, chaining segments whose
 						// direction agrees with the last move. The walk stops at samples more than
@@ -119,21 +119,21 @@ public class Action_EarHold : Action_Base {
 							TouchData touch_node = (TouchData)touch_last_array[index];
 							if(touch_end.time - touch_node.time > 2) break;
 							
-							Vector3 sub_vec = lastRData.pos - touch_node.pos;
+							Vector3 sub_vec = chain_start.pos - touch_node.pos;
 							sub_vec.Normalize();
-							float sin = touch_diff.x * sub_vec.x + touch_diff.y * sub_vec.y;
-							if(sin < 0) continue;
-							throw_dir_vec += (lastRData.pos - touch_node.pos);
-							lastRData = touch_node;
+							float dot = touch_diff.x * sub_vec.x + touch_diff.y * sub_vec.y;
+							if(dot < 0) continue;
+							throw_dir_vec += (chain_start.pos - touch_node.pos);
+							chain_start = touch_node;
 						}
 					}
 
 					float throw_dir_angle = Mathf.Atan2(throw_dir_vec.y / throw_dir_vec.magnitude, throw_dir_vec.x / throw_dir_vec.magnitude) * Mathf.Rad2Deg;
 					
 					float hitdepth = this.ear_hold_hitdepth;
-					// lastRData is now the oldest sample accepted into the chain. The throw speed
+					// chain_start is now the oldest sample accepted into the chain. The throw speed
 					// is the world-space travel from that sample to the release point.
-					Vector3 pos1 = Camera.main.ScreenToWorldPoint(new Vector3(lastRData.pos.x, lastRData.pos.y, hitdepth));
+					Vector3 pos1 = Camera.main.ScreenToWorldPoint(new Vector3(chain_start.pos.x, chain_start.pos.y, hitdepth));
 					Vector3 pos2 = Camera.main.ScreenToWorldPoint(new Vector3(touch_end.pos.x, touch_end.pos.y, hitdepth));
 										
 					this.throw_speed = pos2 - pos1;
@@ -141,8 +141,8 @@ public class Action_EarHold : Action_Base {
 						// These vectors point from the touch toward the screen points (0,
 						// Screen.height) and (Screen.width, Screen.height). A throw angle between
 						// their angles counts as a drop, which lands at a fixed speed of 4.
-						Vector3 vec_left_bottom = lastRData.pos - new Vector3(0, Screen.height, 0);
-						Vector3 vec_right_bottom = lastRData.pos - new Vector3(Screen.width, Screen.height, 0);
+						Vector3 vec_left_bottom = chain_start.pos - new Vector3(0, Screen.height, 0);
+						Vector3 vec_right_bottom = chain_start.pos - new Vector3(Screen.width, Screen.height, 0);
 						
 						float angle_left_bottom = Mathf.Rad2Deg * Mathf.Atan2(vec_left_bottom.y / vec_left_bottom.magnitude, vec_left_bottom.x / vec_left_bottom.magnitude);
 						float angle_right_bottom = Mathf.Rad2Deg * Mathf.Atan2(vec_right_bottom.y / vec_right_bottom.magnitude, vec_right_bottom.x / vec_right_bottom.magnitude);
@@ -256,7 +256,7 @@ public class Action_EarHold : Action_Base {
 				}
 				this.eltator_control.SetMainAniType(MainAniType.EarLiftIdle, ani_index);
 
-				this.earlife_ani_last_time2 = 0;
+				this.earlift_foot_ani_last_time = 0;
 				this.earlift_ani_last_time = 0;
 				this.earlift_ani_index = ani_index;
 			}
@@ -287,17 +287,17 @@ public class Action_EarHold : Action_Base {
 					this.PlayAudioOneShot(Action_Base.eltator_sound.hand_swing);
 				}
 
-				if (delta_time >= 2.0f / 12.0f && this.earlife_ani_last_time2 < 2.0f / 12.0f) {
+				if (delta_time >= 2.0f / 12.0f && this.earlift_foot_ani_last_time < 2.0f / 12.0f) {
 					this.PlayAudioOneShot(Action_Base.eltator_sound.foot_swing);
-				} else if (delta_time >= 4.4f / 12.0f && this.earlife_ani_last_time2 < 4.4f / 12.0f) {
+				} else if (delta_time >= 4.4f / 12.0f && this.earlift_foot_ani_last_time < 4.4f / 12.0f) {
 					this.PlayAudioOneShot(Action_Base.eltator_sound.foot_swing);
-				} else if (delta_time >= 6.8f / 12.0f && this.earlife_ani_last_time2 < 6.8f / 12.0f) {
+				} else if (delta_time >= 6.8f / 12.0f && this.earlift_foot_ani_last_time < 6.8f / 12.0f) {
 					this.PlayAudioOneShot(Action_Base.eltator_sound.foot_swing);
-				} else if (delta_time >= 9.2f / 12.0f && this.earlife_ani_last_time2 < 9.2f / 12.0f) {
+				} else if (delta_time >= 9.2f / 12.0f && this.earlift_foot_ani_last_time < 9.2f / 12.0f) {
 					this.PlayAudioOneShot(Action_Base.eltator_sound.foot_swing);
 				}
 
-				this.earlife_ani_last_time2 = delta_time;
+				this.earlift_foot_ani_last_time = delta_time;
 				this.earlift_ani_last_time = delta_time;
 			}
 		}

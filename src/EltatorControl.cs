@@ -248,8 +248,8 @@ public class EltatorControl : MonoBehaviour
 	public virtual void AlertView_Callback_Exit(string param)
 	{
 		JSONObject result = new JSONObject(param);
-		string ss = result.GetField("result").str;
-		if(ss == "other")
+		string button = result.GetField("result").str;
+		if(button == "other")
 			Application.Quit();
 	}
 	
@@ -291,8 +291,8 @@ public class EltatorControl : MonoBehaviour
 	
 	public virtual void TryAction(object act)
 	{
-		Action_Base act_act = (Action_Base)actions[RuntimeServices.UnboxInt32(act)];
-		act_act.TryAction();
+		Action_Base action = (Action_Base)actions[RuntimeServices.UnboxInt32(act)];
+		action.TryAction();
 	}
 	
 	public virtual object GetAction(object act_type) {
@@ -582,16 +582,15 @@ public class EltatorControl : MonoBehaviour
 	
 	////////////////////////////////////////////
 	public virtual void AllRendererEnable(GameObject @object, bool @bool) {
-		Component[] _renderers = null;
-		_renderers = @object.GetComponentsInChildren(typeof(Renderer));
+		Component[] renderers = @object.GetComponentsInChildren(typeof(Renderer));
 		  
 		// The root renderer is also returned by GetComponentsInChildren, so it is set twice to the
 		// same value.
 		if(@object.renderer) 
 			@object.renderer.enabled = @bool;
 		  
-		foreach (var _renderer in _renderers) 
-			((Renderer)_renderer).enabled = @bool;
+		foreach (var child in renderers) 
+			((Renderer)child).enabled = @bool;
 	}
 	
 	public virtual void PlayAudioOneShot(EltatorAudioClip audioclip) {

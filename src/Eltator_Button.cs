@@ -93,8 +93,8 @@ public class Eltator_Button
 			
 			if(Screen.height > 1024)
 			{
-				bg_width = (int)(bg_width * 2);
-				bg_height = (int)(bg_height * 2);
+				bg_width = bg_width * 2;
+				bg_height = bg_height * 2;
 			}
 			
 			btn_rect_temp.width = bg_width;

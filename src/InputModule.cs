@@ -36,16 +36,16 @@ public class InputModule
 
 	static public bool TouchDown ()
 	{
-		bool b= false;
+		bool down= false;
 		if (Application.platform == RuntimePlatform.OSXEditor) {
-			b= Input.GetButtonDown ("Fire1");
+			down= Input.GetButtonDown ("Fire1");
 		} else if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) {
 			if (Input.touchCount > 0) {
-				b = (Input.GetTouch (0).phase == TouchPhase.Began);
+				down = (Input.GetTouch (0).phase == TouchPhase.Began);
 			}
 		}
 
-		if (!b) {
+		if (!down) {
 			return false;
 		}
 
@@ -63,17 +63,17 @@ public class InputModule
 
 	static public bool TouchUp ()
 	{
-		bool b = false;
+		bool up = false;
 		if (Application.platform == RuntimePlatform.OSXEditor) {
-			b = Input.GetButtonUp ("Fire1");
+			up = Input.GetButtonUp ("Fire1");
 		} else if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) {
 			if (Input.touchCount > 0) {
-				b = (Input.GetTouch (0).phase == TouchPhase.Ended || Input.GetTouch (0).phase == TouchPhase.Canceled);
+				up = (Input.GetTouch (0).phase == TouchPhase.Ended || Input.GetTouch (0).phase == TouchPhase.Canceled);
 			}
 		}
 
 
-		if (!b) {
+		if (!up) {
 			return false;
 		}
 
@@ -87,16 +87,16 @@ public class InputModule
 
 	static public bool TouchMove ()
 	{
-		bool b= false;
+		bool moved= false;
 		if (Application.platform == RuntimePlatform.OSXEditor) {
-			b= Input.GetButton ("Fire1");
+			moved= Input.GetButton ("Fire1");
 		} else if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) {
 			if (Input.touchCount > 0) {
-				b = (Input.GetTouch (0).phase == TouchPhase.Moved || Input.GetTouch (0).phase == TouchPhase.Stationary);
+				moved = (Input.GetTouch (0).phase == TouchPhase.Moved || Input.GetTouch (0).phase == TouchPhase.Stationary);
 			}
 		}
 
-		if (!b) {
+		if (!moved) {
 			return false;
 		}
 

@@ -37,7 +37,7 @@ public class ShopItem {
 			
 		for(int h = 0; h < header.list.Count ; h ++ )
 		{
-			JSONObject it = ( JSONObject ) item[h];
+			JSONObject it = item[h];
 			string key = header[h].str ;
 			// Unknown keys are ignored, so extra columns do not fail the parse.
 			if( key == "name" )

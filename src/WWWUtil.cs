@@ -19,41 +19,35 @@ public class WWWUtil : MonoBehaviour
 
 	public virtual string MakeCacheFilePathFromURL(object file_url)
 	{
-		string file_name = null;
 		// The whole URL, escaped into one file name, so two URLs ending in the same file name keep
 		// their own cache files.
-		file_name = Uri.EscapeDataString((string) RuntimeServices.Coerce(file_url, typeof(string)));
+		string file_name = Uri.EscapeDataString((string) RuntimeServices.Coerce(file_url, typeof(string)));
 		return Application.temporaryCachePath + "/" + file_name;
 	}
 
 	public virtual object MakeFullURL(object local_url)
 	{
-		object ret = null;
-		ret = "http://games.webhost.example" + local_url;
-		return ret;
+		return "http://games.webhost.example" + local_url;
 	}
 
 	public virtual Texture2D LoadTextureFromFile(object icon_url)
 	{
-		string file_url = null;
-		file_url = MakeCacheFilePathFromURL(icon_url);
-		if (!File.Exists(file_url))
+		string file_path = MakeCacheFilePathFromURL(icon_url);
+		if (!File.Exists(file_path))
 		{
 			Debug.LogWarning("file does not exists : " + icon_url);
-			return (Texture2D) null;
+			return null;
 		}
 
-		byte[] file_data = null;
-		file_data = File.ReadAllBytes(file_url);
-		Texture2D texture = null;
-		texture = new Texture2D(32, 32);
+		byte[] file_data = File.ReadAllBytes(file_path);
+		Texture2D texture = new Texture2D(32, 32);
 		// LoadImage resizes the 32x32 placeholder to the decoded image size, so the size is only
 		// known after this call.
 		if (!texture.LoadImage(file_data))
 		{
 			Debug.LogWarning("file is corrupt : " + icon_url);
 			Destroy(texture);
-			return (Texture2D)null;
+			return null;
 		}
 		
 		// An image smaller than 16x16 is treated as corrupt, the same as a failed decode.
@@ -61,19 +55,18 @@ public class WWWUtil : MonoBehaviour
 		{
 			Debug.LogWarning("file is corrupt : " + icon_url);
 			Destroy(texture);
-			return (Texture2D) null;
+			return null;
 		}
 		
-		Debug.Log(file_url);
+		Debug.Log(file_path);
 		Debug.Log("read texture from file");
 		return texture;
 	}
 
 	public virtual void SaveTextureToFile(object icon_url, byte[] file_data)
 	{
-		string file_url = null;
-		file_url = MakeCacheFilePathFromURL(icon_url);
-		File.WriteAllBytes(file_url, file_data);
+		string file_path = MakeCacheFilePathFromURL(icon_url);
+		File.WriteAllBytes(file_path, file_data);
 		Debug.Log("save texture to file");
 	}
 
@@ -81,14 +74,12 @@ public class WWWUtil : MonoBehaviour
 	{
 		@delegate.result = false;
 		
-		Texture2D loaded_texture = null;
-		loaded_texture = LoadTextureFromFile(@delegate.url);
+		Texture2D loaded_texture = LoadTextureFromFile(@delegate.url);
 		// A null texture means a cache miss, which also covers a cache file that is missing,
 		// undecodable or too small.
-		if (!(loaded_texture))
+		if (!loaded_texture)
 		{
-			object full_url = null;
-			full_url = MakeFullURL(@delegate.url);
+			object full_url = MakeFullURL(@delegate.url);
 			WWW www = new WWW((string) RuntimeServices.Coerce(full_url, typeof(string)));
 			yield return www;
 			@delegate.www = www;
@@ -115,7 +106,7 @@ public class WWWUtil : MonoBehaviour
 				{
 					@delegate.tex = loaded_texture;
 					@delegate.result = true;
-					if ((loaded_texture))
+					if (loaded_texture)
 					{
 						// Only images that pass both checks are cached, so a rejected download is
 						// fetched again next time.
@@ -141,8 +132,7 @@ public class WWWUtil : MonoBehaviour
 	{
 		@delegate.result = false;
 		
-		object full_url = null;
-		full_url = MakeFullURL(@delegate.url);
+		object full_url = MakeFullURL(@delegate.url);
 		WWW www = new WWW((string)RuntimeServices.Coerce(full_url, typeof(string)));
 		yield return www;
 		@delegate.www = www;
@@ -165,8 +155,7 @@ public class WWWUtil : MonoBehaviour
 	{
 		@delegate.result = false;
 		
-		object full_url = null;
-		full_url = MakeFullURL(@delegate.url);
+		object full_url = MakeFullURL(@delegate.url);
 		// Passing a form makes this request a POST; the same URL rules apply as for GET.
 		WWW www = new WWW((string) RuntimeServices.Coerce(full_url, typeof(string)), form);
 		yield return www;

@@ -82,14 +82,14 @@ public class carrot_spawn : MonoBehaviour
 				return;
 			
 			// One carrot per 4.8 hours elapsed, capped at 5; 10 hours gives 2.
-			int spawn_c = (int)Mathf.Floor((float)(span.TotalHours/4.8f));
-			if(spawn_c>5) spawn_c = 5;
+			int spawn_count = (int)Mathf.Floor((float)(span.TotalHours/4.8f));
+			if(spawn_count>5) spawn_count = 5;
 			
 			// The clock resets to now, so any part of a period left over is dropped.
 			last_spawn_time = now;
 			PlayerPrefs.SetString("CarrotSpawnTime", now.ToString("o"));
 			
-			for(int i=0; i<spawn_c; i++)
+			for(int i=0; i<spawn_count; i++)
 				SpawnOne();
 		}
 	}
@@ -131,8 +131,8 @@ public class carrot_spawn : MonoBehaviour
 		// The count, not a flag, lets a slot be shared and freed once per carrot.
 		occupy_list[index] = occupy_list[index]+1;
 		
-		planted_carrot cc = (planted_carrot)carrot.GetComponent("planted_carrot");
-		cc.SetSlot(index,this);
+		planted_carrot planted = (planted_carrot)carrot.GetComponent("planted_carrot");
+		planted.SetSlot(index,this);
 	}
 	
 	public void Despawn(int index)

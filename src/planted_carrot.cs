@@ -31,10 +31,10 @@ public class planted_carrot : MonoBehaviour
 		next_idle_time = Time.time + Random.Range(1.0f,5.0f);
 		dis = false;
 		
-		Rect rr = EltatorUI.GetInstance().btnCarrot.btn_rect;
+		Rect carrot_button_rect = EltatorUI.GetInstance().btnCarrot.btn_rect;
 		// Target is the carrot button's screen corner, flipped from GUI y-down to screen y-up, 4
 		// units in front of the camera.
-		dis_pos = Camera.main.ScreenToWorldPoint(new Vector3(rr.x, Screen.height-rr.y, 4));
+		dis_pos = Camera.main.ScreenToWorldPoint(new Vector3(carrot_button_rect.x, Screen.height-carrot_button_rect.y, 4));
 		
 		dis_sound.Init();
 		increase_sound[0].Init();
