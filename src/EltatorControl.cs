@@ -581,16 +581,16 @@ public class EltatorControl : MonoBehaviour
 
 	
 	////////////////////////////////////////////
-	public virtual void AllRendererEnable(GameObject @object, bool @bool) {
-		Component[] renderers = @object.GetComponentsInChildren(typeof(Renderer));
+	public virtual void AllRendererEnable(GameObject target, bool enable) {
+		Component[] renderers = target.GetComponentsInChildren(typeof(Renderer));
 		  
 		// The root renderer is also returned by GetComponentsInChildren, so it is set twice to the
 		// same value.
-		if(@object.renderer) 
-			@object.renderer.enabled = @bool;
+		if(target.renderer) 
+			target.renderer.enabled = enable;
 		  
 		foreach (var child in renderers) 
-			((Renderer)child).enabled = @bool;
+			((Renderer)child).enabled = enable;
 	}
 	
 	public virtual void PlayAudioOneShot(EltatorAudioClip audioclip) {

@@ -399,11 +399,11 @@ public class UserData
 	/// an item leaves the current materials in place, so it is undone by showing another item over
 	/// it.
 	/// </summary>
-	public static void ShowCostumeItem(CostumeItem item, bool @bool)
+	public static void ShowCostumeItem(CostumeItem item, bool show)
 	{
 		if (item.skin_material)
 		{
-			if (!@bool)
+			if (!show)
 			{
 				return;
 			}
@@ -414,8 +414,8 @@ public class UserData
 		}
 		else
 		{
-			item.gameObject.active = @bool;
-			eltator_control.AllRendererEnable(item.gameObject, @bool);
+			item.gameObject.active = show;
+			eltator_control.AllRendererEnable(item.gameObject, show);
 		}
 	}
 
