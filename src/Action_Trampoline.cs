@@ -258,24 +258,24 @@ public class Action_Trampoline : Action_Base
 	}
     
 	/// <summary>
-	/// r picks the lane (0: x-0.3, 1: x+0.3, other: centre at -10.7). Any nonzero c fires a carrot,
-	/// 0 fires a ball.
+	/// lane 0 shoots at x-0.3, 1 at x+0.3, any other at the centre, -10.7. Any nonzero kind fires a
+	/// carrot, 0 fires a ball.
 	/// </summary>
-	public virtual void ShootBall(int r, int c)
+	public virtual void ShootBall(int lane, int kind)
 	{
-		GameObject o;
-		if (c != 0)
+		GameObject projectile;
+		if (kind != 0)
 		{
-			o = (GameObject)UnityEngine.Object.Instantiate(eltator_control.object_ball_carrot);
-			o.animation.Stop();
+			projectile = (GameObject)UnityEngine.Object.Instantiate(eltator_control.object_ball_carrot);
+			projectile.animation.Stop();
 			// Physics components are added at runtime, so the prefab copies carry none of their
 			// own.
-			o.AddComponent("Rigidbody");
-			BallCarrotControl ballCarrotControl = (BallCarrotControl)o.AddComponent("BallCarrotControl");
-			ballCarrotControl.body_collider = eltator_control.body_collider;
-			ballCarrotControl.head_collider = eltator_control.head_collider;
-			ballCarrotControl.eltator = eltator_control.gameObject;
-			CapsuleCollider capsule = (CapsuleCollider)o.AddComponent("CapsuleCollider");
+			projectile.AddComponent("Rigidbody");
+			BallCarrotControl ball_carrot_control = (BallCarrotControl)projectile.AddComponent("BallCarrotControl");
+			ball_carrot_control.body_collider = eltator_control.body_collider;
+			ball_carrot_control.head_collider = eltator_control.head_collider;
+			ball_carrot_control.eltator = eltator_control.gameObject;
+			CapsuleCollider capsule = (CapsuleCollider)projectile.AddComponent("CapsuleCollider");
 			capsule.center = new Vector3(-2.235174E-08f, 0, -0.05f);
 			capsule.radius = 0.06f;
 			capsule.height = 0.2850411f;
@@ -284,36 +284,36 @@ public class Action_Trampoline : Action_Base
 		}
 		else
 		{
-			o = (GameObject)UnityEngine.Object.Instantiate(eltator_control.object_ball);
-			o.animation.Stop();
-			o.AddComponent("Rigidbody");
-			BallControl ballControl = (BallControl)o.AddComponent("BallControl");
-			ballControl.body_collider = eltator_control.body_collider;
-			ballControl.head_collider = eltator_control.head_collider;
-			ballControl.eltator = eltator_control.gameObject;
-			SphereCollider sphere = (SphereCollider)o.AddComponent("SphereCollider");
+			projectile = (GameObject)UnityEngine.Object.Instantiate(eltator_control.object_ball);
+			projectile.animation.Stop();
+			projectile.AddComponent("Rigidbody");
+			BallControl ball_control = (BallControl)projectile.AddComponent("BallControl");
+			ball_control.body_collider = eltator_control.body_collider;
+			ball_control.head_collider = eltator_control.head_collider;
+			ball_control.eltator = eltator_control.gameObject;
+			SphereCollider sphere = (SphereCollider)projectile.AddComponent("SphereCollider");
 			sphere.radius = 0.1f;
 		}
 		// Physics.gravity is global, so this changes it for every rigidbody in the scene.
 		Physics.gravity = new Vector3(0, -5, 0);
-		o.transform.position = new Vector3(-10.7f, 2.146814f, -1.336377f);
-		if (r == 0)
+		projectile.transform.position = new Vector3(-10.7f, 2.146814f, -1.336377f);
+		if (lane == 0)
 		{
-			Vector3 position = o.transform.position;
-			position.x = o.transform.position.x + -0.3f;
-			o.transform.position = position;
+			Vector3 position = projectile.transform.position;
+			position.x = projectile.transform.position.x + -0.3f;
+			projectile.transform.position = position;
 		}
-		else if (r == 1)
+		else if (lane == 1)
 		{
-			Vector3 position = o.transform.position;
-			position.x = o.transform.position.x + 0.3f;
-			o.transform.position = position;
+			Vector3 position = projectile.transform.position;
+			position.x = projectile.transform.position.x + 0.3f;
+			projectile.transform.position = position;
 		}
 		Vector3 force = new Vector3(0, 130f, -100f);
 		// The effective force is (0, 234, -180): up and toward negative z.
-		o.rigidbody.AddForce(force * 1.8f);
+		projectile.rigidbody.AddForce(force * 1.8f);
 		// Random spin about y only.
-		o.rigidbody.AddTorque(new Vector3(0, 1, 0) * UnityEngine.Random.Range(-100f, 100f));
+		projectile.rigidbody.AddTorque(new Vector3(0, 1, 0) * UnityEngine.Random.Range(-100f, 100f));
 	}
     
 	public override void Update()
@@ -371,21 +371,21 @@ public class Action_Trampoline : Action_Base
 					}
 					else if (trampoline_carrot_gain < 10)
 					{
-						int c = 1;
+						int kind = 1;
 						if (UnityEngine.Random.Range(0, 1f) < 0.3f)
 						{
-							c = 0;
+							kind = 0;
 						}
-						ShootBall(EtcModule.IntRandom(0, 2), c);
+						ShootBall(EtcModule.IntRandom(0, 2), kind);
 					}
 					else if (trampoline_carrot_gain < 30 && UnityEngine.Random.Range(0, 1f) < 0.7f)
 					{
-						int c = 1;
+						int kind = 1;
 						if (UnityEngine.Random.Range(0, 1f) < 0.3f)
 						{
-							c = 0;
+							kind = 0;
 						}
-						ShootBall(EtcModule.IntRandom(0, 2), c);
+						ShootBall(EtcModule.IntRandom(0, 2), kind);
 					}
 					else
 					{
