@@ -147,10 +147,10 @@ public class Action_EarHold : Action_Base {
 						float angle_left_bottom = Mathf.Rad2Deg * Mathf.Atan2(vec_left_bottom.y / vec_left_bottom.magnitude, vec_left_bottom.x / vec_left_bottom.magnitude);
 						float angle_right_bottom = Mathf.Rad2Deg * Mathf.Atan2(vec_right_bottom.y / vec_right_bottom.magnitude, vec_right_bottom.x / vec_right_bottom.magnitude);
 						
-						string debugLog1 = "diff(" + throw_dir_vec.x + "," + throw_dir_vec.y + ") " +
+						string throw_log = "diff(" + throw_dir_vec.x + "," + throw_dir_vec.y + ") " +
 										"Anagle(" + throw_dir_angle + ") " + 
 										"Range(" + angle_left_bottom + "," + angle_right_bottom + ")";
-						Debug.Log(debugLog1);
+						Debug.Log(throw_log);
 						if(throw_dir_angle >= angle_right_bottom && throw_dir_angle <= angle_left_bottom) {
 							throw_success = true;
 
